@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+
+public class ManeuverText : MonoBehaviour {
+
+	public TextMeshProUGUI descriptionText;
+	public TextMeshProUGUI pointsText;
+
+	private TrickData currentManeuverData;
+	
+	private bool isVisible = false;
+	
+	
+	private Color shownColor = Color.white;
+	private Color hiddenColor = new Color(1f,1f,1f,0f);
+	private Color cancelledColor = Color.red;
+	
+	
+	public void SetUp() {
+		descriptionText.color = hiddenColor;
+		pointsText.color = hiddenColor;
+	}
+	
+	public void ShowTricksText(TrickData trickData) {
+		descriptionText.text = trickData.description;
+		pointsText.text = "+" + trickData.points.ToString();
+		
+		// Only the first trick fades in; later calls just replace the text while it stays visible.
+		if (!isVisible) {
+			// StopCoroutine by name does not stop coroutines started from an IEnumerator, so an
+			// earlier fade can keep running.
+			StopCoroutine("UpdateTricksTextColor");
+			StartCoroutine(UpdateTricksTextColor(hiddenColor, shownColor, 0.25f, 0f));
+			
+			isVisible = true;
+		}
+	}
+	
+	public void HideTricksText() {
+		if (isVisible) {
+			StopCoroutine("UpdateTricksTextColor");
+			StartCoroutine(UpdateTricksTextColor(shownColor, hiddenColor, 0.25f, 1f));
+			
+			isVisible = false;
+		}
+	}
+	
+	public void CancelTricksText() {
+		if (isVisible) {
+			StopCoroutine("UpdateTricksTextColor");
+			// Both fades start at once; the red one finishes before the hide fade begins after 0.5
+			// s. isVisible stays true, so a later Show skips the fade-in.
+			StartCoroutine(UpdateTricksTextColor(shownColor, cancelledColor, 0.15f, 0f));
+			StartCoroutine(UpdateTricksTextColor(shownColor, hiddenColor, 0.15f, 0.5f));
+		}
+	}
+			
+	protected virtual IEnumerator UpdateTricksTextColor(Color from, Color to, float time, float delay = 0f) {
+		float startTime = Time.time;
+		float step;
+		Color targetColor = from;
+		
+		// startTime is read before the delay, so step already includes it and the fade is shorter
+		// than time.
+		yield return new WaitForSeconds(delay);
+		
+		// Loops until Lerp clamps at 1 and returns exactly to.
+		while (targetColor != to) {
+			step = Time.time - startTime;
+			targetColor = Color.Lerp(from, to, step/time);
+
+			descriptionText.color = targetColor;
+			pointsText.color = targetColor;
+			
+			yield return new WaitForSeconds(Time.deltaTime * 2);
+		}
+	}
+	
+}
