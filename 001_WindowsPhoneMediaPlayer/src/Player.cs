@@ -16,20 +16,22 @@ namespace WindowsPhoneMediaPlayer {
 
 		#region <property, public static State:Player.MediaState>
 		/// <summary>
-		/// Always reports Stopped; neither Pause nor Resume changes what this returns.
+		/// The state of the phone's music player.
 		/// </summary>
-		public static Player.MediaState State { get { return MediaState.Stopped; } }
+		public static Player.MediaState State { get { return (Player.MediaState)Microsoft.Xna.Framework.Media.MediaPlayer.State; } }
 		#endregion
 
 		#region <method, public static pause():void
 		public static void Pause()
 		{
+			Microsoft.Xna.Framework.Media.MediaPlayer.Pause();
 		}
 		#endregion
 
 		#region <method	, public static resume():void
 		public static void Resume()
 		{
+			Microsoft.Xna.Framework.Media.MediaPlayer.Resume();
 		}
 		#endregion
 

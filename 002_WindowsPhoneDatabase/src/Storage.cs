@@ -1,11 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 
 namespace WindowsPhoneDatabase
 {
     public class Storage
     {
         /// <summary>
-        /// Describes one table's settings, but no member of Storage creates or reads a TableData.
+        /// Describes one table's settings: its primary key and whether that key is auto incremented.
         /// </summary>
         private class TableData
         {
@@ -14,9 +20,11 @@ namespace WindowsPhoneDatabase
             public byte Increment;
         }
 
+        private readonly Dictionary<string, TableData> tables = new Dictionary<string, TableData>();
+
         /// <summary>
-        /// Holds no state: every call below works only on its arguments and nothing is kept between
-        /// calls.
+        /// Tables live in the application's isolated storage, one file per table; the settings of
+        /// each table are kept here once ensured.
         /// </summary>
         public Storage()
         {
@@ -35,6 +43,11 @@ namespace WindowsPhoneDatabase
             // thrown.
             if (string.IsNullOrEmpty(tableName)) return;
             if (string.IsNullOrEmpty(primaryKeyName)) return;
+            TableData table;
+            if (!tables.TryGetValue(tableName, out table))
+                tables[tableName] = table = new TableData { Name = tableName };
+            table.PrimaryKeyName = primaryKeyName;
+            if (load<T>(tableName) == null) save(tableName, new T[0]);
         }
 
         /// <summary>
@@ -44,15 +57,17 @@ namespace WindowsPhoneDatabase
         /// <param name="autoIncrement">Whether primary key should be auto incremented or not</param>
         public void EnsureParameters(string tableName, byte autoIncrement)
         {
-            // The autoIncrement value is accepted but not checked or kept.
             if (string.IsNullOrEmpty(tableName)) return;
+            TableData table;
+            if (!tables.TryGetValue(tableName, out table))
+                tables[tableName] = table = new TableData { Name = tableName };
+            table.Increment = autoIncrement;
         }
         
         public T[] Select<T>(string tableName) where T : class
         {
-            // Returns null rather than an empty array, so callers must check for null before
-            // reading a length or looping.
-            return null;
+            if (string.IsNullOrEmpty(tableName)) return new T[0];
+            return load<T>(tableName) ?? new T[0];
         }
 
         /// <summary>
@@ -68,7 +83,8 @@ namespace WindowsPhoneDatabase
             // caller cannot tell the two apart.
             if (string.IsNullOrEmpty(tableName)) return (T)null;
             if (key == null) return (T)null;
-            return null;
+            if (!tables.ContainsKey(tableName)) return (T)null;
+            return Select<T>(tableName).FirstOrDefault(r => keyOf(tableName, r) == Convert.ToInt64(key));
         }
 
         /// <summary>
@@ -85,7 +101,19 @@ namespace WindowsPhoneDatabase
             if (string.IsNullOrEmpty(tableName)) return false;
             if (record == null) return false;
 
-            return false;
+            TableData table;
+            if (!tables.TryGetValue(tableName, out table) || table.PrimaryKeyName == null) return false;
+            List<T> rows = Select<T>(tableName).ToList();
+            long key = keyOf(tableName, record);
+            if (key == 0 && table.Increment != 0)
+            {
+                key = rows.Count == 0 ? 1 : rows.Max(r => keyOf(tableName, r)) + 1;
+                setKey(tableName, record, key);
+            }
+            if (rows.Any(r => keyOf(tableName, r) == key)) return false;
+            rows.Add(record);
+            save(tableName, rows.ToArray());
+            return true;
         }
 
         /// <summary>
@@ -97,11 +125,16 @@ namespace WindowsPhoneDatabase
         /// <returns>True on success, or False</returns>
         public bool Update<T>(string tableName, T record) where T : class
         {
-            // Update and Insert share the same argument checks and the same false result for any
-            // input.
+            // Update and Insert share the same argument checks.
             if (string.IsNullOrEmpty(tableName)) return false;
             if (record == null) return false;
-            return false;
+            if (!tables.ContainsKey(tableName)) return false;
+            T[] rows = Select<T>(tableName);
+            int index = Array.FindIndex(rows, r => keyOf(tableName, r) == keyOf(tableName, record));
+            if (index < 0) return false;
+            rows[index] = record;
+            save(tableName, rows);
+            return true;
         }
 
         /// <summary>
@@ -117,8 +150,13 @@ namespace WindowsPhoneDatabase
             // The key is taken as object, so its type is not checked against the table's integer
             // primary key.
             if (key == null) return false;
+            if (!tables.ContainsKey(tableName)) return false;
 
-            return false;
+            T[] rows = Select<T>(tableName);
+            T[] kept = rows.Where(r => keyOf(tableName, r) != Convert.ToInt64(key)).ToArray();
+            if (kept.Length == rows.Length) return false;
+            save(tableName, kept);
+            return true;
         }
         
         /// <summary>
@@ -128,9 +166,13 @@ namespace WindowsPhoneDatabase
         /// <returns>An array of objects loaded from storage</returns>
         private T[] load<T>(string tableName) where T : class
         {
-            // Always null, so any caller of load must treat a null result as no rows.
-            T[] rows = null;
-            return rows;
+            // Null when the table has never been saved.
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (!store.FileExists(fileName(tableName))) return null;
+                using (IsolatedStorageFileStream stream = store.OpenFile(fileName(tableName), FileMode.Open, FileAccess.Read))
+                    return (T[])new DataContractSerializer(typeof(T[])).ReadObject(stream);
+            }
         }
 
         /// <summary>
@@ -140,6 +182,34 @@ namespace WindowsPhoneDatabase
         /// <param name="rows">Raw set of rows to store</param>
         public void save<T>(string tableName, T[] rows) where T:class
         {
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            using (IsolatedStorageFileStream stream = store.OpenFile(fileName(tableName), FileMode.Create, FileAccess.Write))
+                new DataContractSerializer(typeof(T[])).WriteObject(stream, rows);
+        }
+
+        private static string fileName(string tableName)
+        {
+            return tableName + ".table";
+        }
+
+        private MemberInfo keyMember(string tableName, Type type)
+        {
+            string name = tables[tableName].PrimaryKeyName;
+            return (MemberInfo)type.GetProperty(name) ?? type.GetField(name);
+        }
+
+        private long keyOf(string tableName, object record)
+        {
+            MemberInfo member = keyMember(tableName, record.GetType());
+            object value = member is PropertyInfo ? ((PropertyInfo)member).GetValue(record) : ((FieldInfo)member).GetValue(record);
+            return Convert.ToInt64(value);
+        }
+
+        private void setKey(string tableName, object record, long key)
+        {
+            MemberInfo member = keyMember(tableName, record.GetType());
+            if (member is PropertyInfo) ((PropertyInfo)member).SetValue(record, Convert.ChangeType(key, ((PropertyInfo)member).PropertyType));
+            else ((FieldInfo)member).SetValue(record, Convert.ChangeType(key, ((FieldInfo)member).FieldType));
         }
     }
 }
