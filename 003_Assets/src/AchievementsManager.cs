@@ -1,5 +1,4 @@
 using UnityEngine;
-using Uniject;
 
 /// <summary>
 /// Forwards every tracked event to each unfinished achievement; progress and completion are handled

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Assets.Scripts.Other;
 
 /// <summary>
 /// ExecuteInEditMode makes Update run in the editor as well as in play mode.

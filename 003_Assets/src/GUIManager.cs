@@ -204,7 +204,7 @@ public class GUIManager : MonoBehaviour
 
             // StandBy is treated as "no run in progress", so back returns Home; any other state
             // means a run ended and Game Over is shown.
-            if (GameManager.Instance.GameState == GameState.StandBy)
+            if (GameManager.Instance.GameState == GameState.Home)
             {
 
                 gameplayCamera.SendMessage("OnGamePlayCameraUp",
@@ -336,7 +336,7 @@ public class GUIManager : MonoBehaviour
         }
         else if (_lastScreen == GuiScreen.Store)
         {
-            if (GameManager.Instance.GameState == GameState.StandBy)
+            if (GameManager.Instance.GameState == GameState.Home)
             {
                 BroadcastMessage("ShowStoreScreen", GuiScreen.Home);
             }

@@ -1,5 +1,4 @@
 using System;
-using Uniject;
 using UnityEngine;
 
 public class GameAchievement : IEventObserver
@@ -30,7 +29,7 @@ public class GameAchievement : IEventObserver
 			!string.IsNullOrEmpty(eventName) &&
 			eventName.Contains(_achievementDescription.achievementEvent))
 		{
-			if(_achievementDescription.type == AchievementType.HistoryTracking)
+			if(_achievementDescription.type == AchievementType.Cumulative)
 			{
 				_achievementValue += eventValue;
 			}

@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour {
                 bool showedManeuver;
                 // During the tutorial, the clock stays off until the first maneuver has been
                 // shown.
-                if (IsOnTutorial && TutorialManager.Instance.TutorialState < TutorialState.FirstManeuver)
+                if (IsOnTutorial && TutorialManager.Instance.TutorialState < TutorialStateEnum.Time)
                 {
                     showedManeuver = false;
                 }

@@ -88,7 +88,7 @@ public class HUDCanvasController : CanvasController
         {
             ShowScreen();
         }
-        else if (TutorialManager.Instance.TutorialState >= TutorialManager.State.MovementAnimation)
+        else if (TutorialManager.Instance.TutorialState >= TutorialStateEnum.Time)
         {
             ShowScreen();
             BroadcastMessage("AnimateElement", "ClockPauseShowUp");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ObjectPooling;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using ObjectPooling;
 using SmartLocalization;
 using TMPro;
 using UnityEngine;

@@ -2,7 +2,6 @@ using GameStore;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Assets.SimpleAndroidNotifications;
 
 public class PaymentLoadingCanvasController : CanvasController
 {

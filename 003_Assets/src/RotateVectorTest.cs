@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Other;
 
 [ExecuteInEditMode]
 public class RotateVectorTest : MonoBehaviour

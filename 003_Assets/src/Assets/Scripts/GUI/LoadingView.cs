@@ -39,9 +39,9 @@ namespace Assets.Scripts.GUI
             var pH = Screen.height;
             var pR = pW*1f/pH;
 
-            Matrix4x4 guiMatrix = GUI.matrix;
+            Matrix4x4 guiMatrix = UnityEngine.GUI.matrix;
 
-            GUI.DrawTexture (new Rect(0, 0, pW, pH), backgroundLayerTexture ,ScaleMode.StretchToFill, true);
+            UnityEngine.GUI.DrawTexture (new Rect(0, 0, pW, pH), backgroundLayerTexture ,ScaleMode.StretchToFill, true);
 
             // The spinner width grows with the aspect ratio. For example, a 100 px texture on a
             // 16:9 screen gives 100 × 1.78 × 0.3, which is about 53 px.
@@ -53,9 +53,9 @@ namespace Assets.Scripts.GUI
             // The pivot is 52.5% across, not 50%. The rotation changes GUI.matrix, which is
             // restored after drawing so later GUI calls are not rotated.
             GUIUtility.RotateAroundPivot (loadingAngle, new Vector2(loadingRect.xMin + loadingRect.width*0.525f , loadingRect.yMin + loadingRect.height*0.5f));
-            GUI.DrawTexture(loadingRect, loadingTexture, ScaleMode.StretchToFill, true, width/height);
+            UnityEngine.GUI.DrawTexture(loadingRect, loadingTexture, ScaleMode.StretchToFill, true, width/height);
 
-            GUI.matrix = guiMatrix;
+            UnityEngine.GUI.matrix = guiMatrix;
 
             // The angle grows by 5 degrees per OnGUI call, so the spin speed depends on how often
             // OnGUI runs.

@@ -3,7 +3,7 @@
 using System;
 using System.Runtime.Serialization;
 using iBoxDB.LocalServer;
-using Assets.Scripts.Managers.GameStore;
+using GameStore;
 
 #endregion
 

@@ -1,0 +1,6 @@
+namespace GameStore {
+    public struct ProductKeyValue {
+        public ProductType Key;
+        public ProductData Value;
+    }
+}

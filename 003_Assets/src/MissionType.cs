@@ -1,0 +1,7 @@
+public enum MissionType
+{
+   SingleRun,
+   Cumulative,
+   SingleEvent,
+   VariableSingleEvent
+};

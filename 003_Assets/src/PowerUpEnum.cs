@@ -1,0 +1,7 @@
+public enum PowerUpEnum
+{
+   Magnet,
+   TimeFreeze,
+   DoubleCoin,
+   Doubler
+};

@@ -1,0 +1,5 @@
+public enum WaytoDie
+{
+   TimeIsUp,
+   GameOver
+};
