@@ -18,7 +18,6 @@ namespace UnityEngine
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public RenderTexture targetTexture { get; set; }
         public Rect pixelRect
         {
             get { var r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); }
@@ -27,12 +26,10 @@ namespace UnityEngine
         public int pixelWidth => (int)pixelRect.width;
         public int pixelHeight => (int)pixelRect.height;
         public float aspect { get => fixedAspect ?? (pixelHeight == 0 ? 1f : pixelRect.width / pixelRect.height); set => fixedAspect = value; }
-        public void ResetAspect() => fixedAspect = null;
 
         public static Camera main => Live().FirstOrDefault(c => c.gameObject.CompareTag("MainCamera"));
         public static Camera current => main ?? Live().FirstOrDefault();
         public static Camera[] allCameras => Live().ToArray();
-        public static int allCamerasCount => allCameras.Length;
         static System.Collections.Generic.IEnumerable<Camera> Live() =>
             Engine.sceneObjects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).OfType<Camera>().Where(c => c.enabled);
 
@@ -53,9 +50,6 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 s) { var r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
         public Vector3 WorldToScreenPoint(Vector3 w) => ViewportToScreenPoint(WorldToViewportPoint(w));
-        public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward);
-        public Ray ViewportPointToRay(Vector3 v) => new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.forward);
-        public void Render() { }
         internal bool Sees(Bounds b, int layer)
         {
             if ((cullingMask & (1 << layer)) == 0) return false;
@@ -64,14 +58,5 @@ namespace UnityEngine
             return b.max.x >= c.x - hw && b.min.x <= c.x + hw && b.max.y >= c.y - hh && b.min.y <= c.y + hh;
         }
         internal static bool AnySees(Bounds b, int layer) => Live().Any(c => c.Sees(b, layer));
-    }
-
-    public class GUILayer : Behaviour { }
-    public class FlareLayer : Behaviour { }
-    public class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 }

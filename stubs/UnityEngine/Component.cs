@@ -21,11 +21,9 @@ namespace UnityEngine
         public Renderer renderer => go.renderer;
         public Rigidbody2D rigidbody2D => go.rigidbody2D;
         public Collider2D collider2D => go.collider2D;
-        public Collider collider => go.collider;
         public Camera camera => go.camera;
         public Animation animation => go.animation;
         public ParticleSystem particleSystem => go.particleSystem;
-        public AudioSource audio => go.audio;
 
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();

@@ -131,11 +131,9 @@ namespace UnityEngine
         public Renderer renderer => GetComponent<Renderer>();
         public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
         public Collider2D collider2D => GetComponent<Collider2D>();
-        public Collider collider => GetComponent<Collider>();
         public Camera camera => GetComponent<Camera>();
         public Animation animation => GetComponent<Animation>();
         public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-        public AudioSource audio => GetComponent<AudioSource>();
 
         public void SendMessage(string methodName) => Messages.Send(this, methodName, Messages.NoArg, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => Messages.Send(this, methodName, value, SendMessageOptions.RequireReceiver);

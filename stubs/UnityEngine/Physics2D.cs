@@ -6,16 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode2D { None, Continuous }
-    public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
-
-    public class PhysicsMaterial2D : Object
-    {
-        public float friction { get; set; } = 0.4f;
-        public float bounciness { get; set; }
-    }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
@@ -27,36 +17,17 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool fixedAngle { get; set; }
         public bool simulated { get; set; } = true;
-        public float inertia { get; set; } = 1f;
-        public Vector2 centerOfMass { get; set; }
-        public RigidbodyInterpolation2D interpolation { get; set; }
-        public CollisionDetectionMode2D collisionDetectionMode { get; set; }
-        public RigidbodySleepMode2D sleepMode { get; set; } = RigidbodySleepMode2D.StartAwake;
-        bool sleeping;
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         public float rotation { get => transform.eulerAngles.z; set { var e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (isKinematic) return;
-            sleeping = false;
             velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
-        public void AddRelativeForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) => AddForce(transform.TransformDirection(force), mode);
-        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (isKinematic) return;
-            angularVelocity += (mode == ForceMode2D.Impulse ? torque / inertia : torque / inertia * Time.fixedDeltaTime) * Mathf.Rad2Deg;
-        }
-        public void MovePosition(Vector2 p) => position = p;
-        public void MoveRotation(float angle) => rotation = angle;
-        public void Sleep() => sleeping = true;
-        public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
-        public bool IsAwake() => !sleeping;
         internal void Step(float dt)
         {
-            if (isKinematic || !simulated || sleeping) return;
+            if (isKinematic || !simulated) return;
             velocity += Physics2D.gravity * gravityScale * dt;
             if (drag > 0) velocity *= 1f / (1f + drag * dt);
             transform.position += (Vector3)(velocity * dt);
@@ -71,7 +42,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public PhysicsMaterial2D sharedMaterial { get; set; }
         public Vector2 offset { get; set; }
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal Vector2 WorldCenter => transform.TransformPoint(offset);
@@ -132,26 +102,6 @@ namespace UnityEngine
         }
     }
 
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points { get; set; } = new Vector2[0];
-        public int pathCount { get; set; } = 1;
-        internal override Vector2 HalfExtents
-        {
-            get
-            {
-                if (points.Length == 0) return Vector2.zero;
-                float x = points.Max(p => Mathf.Abs(p.x)), y = points.Max(p => Mathf.Abs(p.y));
-                return Vector2.Scale(new Vector2(x, y), AbsScale);
-            }
-        }
-    }
-    public class EdgeCollider2D : Collider2D
-    {
-        public Vector2[] points { get; set; } = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
-        public int pointCount => points.Length;
-    }
-
     public struct ContactPoint2D
     {
         public Vector2 point { get; set; }
@@ -189,16 +139,12 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+        public const int DefaultRaycastLayers = -5, AllLayers = -1;
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         public static bool raycastsHitTriggers { get; set; } = true;
-        public static bool queriesHitTriggers { get => raycastsHitTriggers; set => raycastsHitTriggers = value; }
-        public static int velocityIterations { get; set; } = 8;
-        public static int positionIterations { get; set; } = 3;
         static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
-        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
-        internal static void Reset() { gravity = new Vector2(0, -9.81f); raycastsHitTriggers = true; ignored.Clear(); ignoredLayers.Clear(); }
+        internal static void Reset() { gravity = new Vector2(0, -9.81f); raycastsHitTriggers = true; ignored.Clear(); }
         internal static void Step(float dt)
         {
             foreach (var g in Engine.sceneObjects.ToArray())
@@ -212,12 +158,6 @@ namespace UnityEngine
             if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
         public static bool GetIgnoreCollision(Collider2D a, Collider2D b) => ignored.Contains((a, b));
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-        {
-            if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); } else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); }
-        }
-        public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers.Contains((a, b));
-
         static IEnumerable<Collider2D> Colliders(int mask, float minDepth, float maxDepth, bool isRay)
         {
             foreach (var g in Engine.sceneObjects.ToArray())
@@ -253,16 +193,9 @@ namespace UnityEngine
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) =>
-            Raycast(start, end - start, (end - start).magnitude, layerMask);
-        public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) =>
-            RaycastAll(start, end - start, (end - start).magnitude, layerMask);
-
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity) =>
             Colliders(layerMask, minDepth, maxDepth, false).Select(c => (c, d: (c.Closest(point) - point).magnitude)).Where(x => x.d <= radius)
                 .OrderBy(x => x.d).Select(x => x.c).ToArray();
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity) =>
-            OverlapCircleAll(point, radius, layerMask, minDepth, maxDepth).FirstOrDefault();
         public static Collider2D[] OverlapAreaAll(Vector2 a, Vector2 b, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
         {
             var min = Vector2.Min(a, b); var max = Vector2.Max(a, b); var mid = (min + max) * 0.5f;
@@ -270,51 +203,12 @@ namespace UnityEngine
             {
                 var p = c.Closest(mid);
                 var q = new Vector2(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y));
-                return c.OverlapPoint(q) || c.Closest(q) == q;
+                return c.OverlapPoint(q);
             }).OrderBy(c => (c.WorldCenter - mid).sqrMagnitude).ToArray();
         }
-        public static Collider2D OverlapArea(Vector2 a, Vector2 b, int layerMask = DefaultRaycastLayers) => OverlapAreaAll(a, b, layerMask).FirstOrDefault();
         public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity) =>
             Colliders(layerMask, minDepth, maxDepth, false).Where(c => c.OverlapPoint(point)).OrderBy(c => (c.WorldCenter - point).sqrMagnitude).ToArray();
         public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity) =>
             OverlapPointAll(point, layerMask, minDepth, maxDepth).FirstOrDefault();
-    }
-
-    // 3D physics types the game names (not simulated).
-    public class Collider : Component
-    {
-        bool isEnabled = true;
-        public bool enabled { get => isEnabled; set => isEnabled = value; }
-        public bool isTrigger { get; set; }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
-    }
-    public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; public Vector3 center { get; set; } }
-    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; public Vector3 center { get; set; } }
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-    }
-    public struct Ray
-    {
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
-    }
-    public struct RaycastHit
-    {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
-    }
-    public static class Physics
-    {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
     }
 }

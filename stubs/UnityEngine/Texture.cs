@@ -10,66 +10,23 @@ namespace UnityEngine
         internal int w, h;
         public virtual int width { get => w; set => w = value; }
         public virtual int height { get => h; set => h = value; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
     }
 
     public class Texture2D : Texture
     {
         Color[] pixels;
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-        public int mipmapCount => 1;
         public Texture2D(int width, int height) { w = width; h = height; pixels = new Color[w * h]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { this.format = format; }
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Fill(16, Color.white)); return t; } }
-        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.SetPixels(Fill(16, Color.black)); return t; } }
-        static Color[] Fill(int n, Color c) { var a = new Color[n]; for (int i = 0; i < n; i++) a[i] = c; return a; }
 
         public Color GetPixel(int x, int y) => w == 0 || h == 0 ? Color.clear : pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float x = u * w - 0.5f, y = v * h - 0.5f;
-            int x0 = Mathf.FloorToInt(x), y0 = Mathf.FloorToInt(y);
-            float fx = x - x0, fy = y - y0;
-            var a = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), fx);
-            var b = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), fx);
-            return Color.Lerp(a, b, fy);
-        }
         public Color[] GetPixels() => (Color[])pixels.Clone();
-        public Color[] GetPixels(int miplevel) => GetPixels();
-        public Color[] GetPixels(int x, int y, int bw, int bh)
-        {
-            var r = new Color[bw * bh];
-            for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) r[j * bw + i] = pixels[(y + j) * w + x + i];
-            return r;
-        }
-        public Color32[] GetPixels32() { var r = new Color32[pixels.Length]; for (int i = 0; i < r.Length; i++) r[i] = pixels[i]; return r; }
         public void SetPixels(Color[] colors)
         {
             if (colors.Length != pixels.Length) throw new ArgumentException("Texture2D.SetPixels: size of data to be filled was larger than the size of data available in the source array.");
             Array.Copy(colors, pixels, colors.Length);
         }
-        public void SetPixels(Color[] colors, int miplevel) => SetPixels(colors);
-        public void SetPixels(int x, int y, int bw, int bh, Color[] colors)
-        {
-            for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) pixels[(y + j) * w + x + i] = colors[j * bw + i];
-        }
-        public void SetPixels32(Color32[] colors) { for (int i = 0; i < colors.Length && i < pixels.Length; i++) pixels[i] = colors[i]; }
         public bool Resize(int width, int height) { w = width; h = height; pixels = new Color[w * h]; return true; }
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public void Compress(bool highQuality) { }
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-            for (int j = 0; j < (int)source.height; j++) for (int i = 0; i < (int)source.width; i++) SetPixel(destX + i, destY + j, Color.black);
-        }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) => ReadPixels(source, destX, destY);
 
         // Reads the size from a PNG header (pixels are not decoded: the texture stays blank).
         public bool LoadImage(byte[] data)
@@ -110,9 +67,6 @@ namespace UnityEngine
             Chunk(ms, "IEND", new byte[0]);
             return ms.ToArray();
         }
-        public byte[] EncodeToJPG() => EncodeToPNG();
-        public byte[] EncodeToJPG(int quality) => EncodeToPNG();
-
         static void BEWrite(byte[] b, int o, int v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
         static uint[] crcTable;
         static void Chunk(Stream s, string type, byte[] data)
