@@ -25,6 +25,7 @@ namespace Host
 			EngineHost.RegisterScene("GUI", Gui);
 			EngineHost.RegisterScene("Level Editor", LevelEditor);
 			RegisterPrefabs();
+			RegisterGuiPrefabs();
 		}
 
 		static GameObject Camera2D(string name, string tag, Transform parent = null)

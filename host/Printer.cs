@@ -12,6 +12,8 @@ namespace Host
 	public class Printer
 	{
 		string screen;
+		float volume = 1;
+		int vibrations;
 		readonly Dictionary<string, int> printed = new Dictionary<string, int>();
 
 		public static string CurrentScreen()
@@ -31,6 +33,10 @@ namespace Host
 			New("achievement reported", PlayGamesPlatform.ReportedProgress.Select(s => s.achievement + " " + s.progress));
 			New("shown", PlayGamesPlatform.ShownUIs);
 			New("ad shown", AdColony.ShownAds);
+			if (AudioListener.volume != volume) Console.WriteLine("sound volume: " + (volume = AudioListener.volume));
+			if (EngineHost.VibrateCount != vibrations) Console.WriteLine("vibrated: " + (vibrations = EngineHost.VibrateCount));
+			Game.ReportEditor();
+			Game.ReportChunks();
 		}
 
 		void New(string what, IEnumerable<string> records)
@@ -50,9 +56,11 @@ namespace Host
 			{
 				IEnumerable<string> texts = canvas.GetComponentsInChildren<Text>().Select(t => t.text)
 					.Concat(canvas.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(t => t.text))
+					.Concat(canvas.GetComponentsInChildren<Toggle>().Select(t => t.name + (t.isOn ? " on" : " off")))
 					.Where(t => !string.IsNullOrEmpty(t));
 				Console.WriteLine("  " + canvas.name + ": " + string.Join(" | ", texts));
 			}
+			Game.ShowEditor();
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Host
 	{
 		// With no commands: boot to Home, start a run and play it to its game over.
 		static readonly string[] defaultScript = {
-			"wait 6", "show", "send GUIManager OnPlayButtonClicked", "wait 7", "tap", "wait 1", "hold", "wait 0.5", "release", "wait 1", "tap", "wait 0.2", "tap", "wait 90", "show", "quit"
+			"wait 6", "show", "send GUIManager OnPlayButtonClicked", "wait 7", "tap", "wait 1", "hold", "wait 0.5", "release", "wait 1", "tap", "wait 0.2", "tap", "wait 150", "show", "quit"
 		};
 
 		public static int Main(string[] args)

@@ -9,6 +9,7 @@ public class CheckpointController : MonoBehaviour
 	
 	private void Awake () 
 	{
+		if (LevelEditorGlobals.IsInEditMode) return; // no player in the level editor
 		_player = GameManager.Instance.GetPlayer();	
 		_triggered = false;
 	}

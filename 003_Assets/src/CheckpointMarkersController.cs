@@ -32,6 +32,7 @@ public class CheckpointMarkersController : MonoBehaviour
 	
 	private void Awake ()
 	{
+		if (LevelEditorGlobals.IsInEditMode) return; // no player in the level editor
 		SetCurrentTweens();
 		
 		// Rest positions are captured once here so Reset can restore them no matter how many slide

@@ -42,12 +42,14 @@ public class CompletedMissionCanvasController : CanvasController
         compare = CompletedMissionsExtensions.compareCompleted(completedMissions,compare);
         if(compare != CompletedMissions.None)
         {
+            completedMissions = compare;
             base.ShowScreen();
             missionItemController.missionNumber = getNextMission();
             MissionItemAnimator.SetTrigger("Show");
         }
         else
         {
+            MissionManager.Instance.VerifyCompletedMissions();
             this.guiManager.BroadcastMessage("OnShowGameOver");
         }
     }
@@ -58,7 +60,7 @@ public class CompletedMissionCanvasController : CanvasController
         // -1 means every newly completed mission has been shown.
         if (nextMission == -1)
         {
-            HideScreen();
+            OnCompletedMissionScreenHide();
             this.guiManager.BroadcastMessage("OnShowGameOver");
         }
         else

@@ -561,12 +561,14 @@ public class GUIManager : MonoBehaviour
     /// </summary>
     void OnGameOver()
     {
-        MissionManager.Instance.VerifyCompletedMissions();
         Assets.Storage.Models.Player plyr = Assets.Storage.GameStorageManager.Instance.Player;
         plyr.Coins += ScoreManager.Instance.totalCoinsCollected;
+        SelveFenAnalytics.Instance.OnGameOver();
         Assets.Storage.GameStorageManager.Instance.Player = plyr;
 
-        BroadcastMessage("OnShowGameOver");
+        // The missions completed in the run are shown first; that screen then raises the level when all three are
+        // done and shows game over.
+        BroadcastMessage("OnCompletedMissionScreenShow");
         BroadcastMessage("HideHudScreen");
         BroadcastMessage("HideManeuverScreen");
         BroadcastMessage("HideCheckpointCanvas");

@@ -221,6 +221,7 @@ public class GameManager : MonoBehaviour {
         Time.timeScale = 1;
         RemainingTime = StartingTime;
         LevelChunksManager.Instance.Restart();
+        FindObjectOfType<ObjectTrackerManager>().Restart();
     }
 
     private void CountDownTick()
@@ -353,7 +354,10 @@ public class GameManager : MonoBehaviour {
 
     public void MuteGameAccordingToSystemMediaPlayer()
     {
-        string spotifyStatus;
+        if (WindowsPhoneMediaPlayer.Player.State == WindowsPhoneMediaPlayer.Player.MediaState.Playing)
+        {
+            SetSound(false);
+        }
     }
 
     public void OnShowFullScreenAd()

@@ -3,12 +3,10 @@ using UnityEngine.UI;
 using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
-/// Shows the results of the run and keeps the local high score in PlayerPrefs.
+/// Shows the results of the run and keeps the best score in the game storage, where Home reads it.
 /// </summary>
 public class GameOverCanvasController : CanvasController
 {
-    private const string HighscorePrefsKey = "HighscorePrefsKey";
-
     public Text scoreText, coinsText;
     public Text highscoreText;
     public Text multiplierText;
@@ -30,14 +28,15 @@ public class GameOverCanvasController : CanvasController
         MasterAudio.FireCustomEvent("OnGameOver");
 
         int score = ScoreManager.Instance.totalScore;
-        int highscore = PlayerPrefs.GetInt(HighscorePrefsKey, 0);
+        Assets.Scripts.Storage.Models.HighScore stored = Assets.Storage.GameStorageManager.Instance.HighScore;
+        int highscore = stored != null ? stored.Score : 0;
 
         // Strictly greater, so matching the high score does not count as a new record.
         var isNewRecord = (score > highscore);
         if (isNewRecord)
         {
             highscore = score;
-            PlayerPrefs.SetInt(HighscorePrefsKey, highscore);
+            Assets.Storage.GameStorageManager.Instance.HighScore = new Assets.Scripts.Storage.Models.HighScore { Score = highscore };
 
             NewRecordObject.SetActive(true);
         }

@@ -8,22 +8,24 @@ public class IronBoxController : MonoBehaviour {
     private SpriteRenderer _spriteRenderer;
     private SpriteRenderer[] _childrenRenderers;
 
-    private BoxCollider2D _playerDefaultCollider;
+    private CircleCollider2D _playerDefaultCollider;
     private PlayerController _playerController;
 
     void Awake()
     {
+        if (LevelEditorGlobals.IsInEditMode) return; // nothing is set up in the level editor, as for the wooden box
         _colliders = GetComponentsInChildren<Collider2D>();   
 
         _spriteRenderer = GetComponent<SpriteRenderer>();
 		_childrenRenderers = GetComponentsInChildren<SpriteRenderer>();
 
-		_playerDefaultCollider = GameManager.Instance.GetPlayerDefaultCollider() as BoxCollider2D;
+		_playerDefaultCollider = GameManager.Instance.GetPlayerDefaultCollider() as CircleCollider2D;
 		_playerController = GameManager.Instance.GetPlayer().GetComponent<PlayerController>();
     }
 
     void OnEnable()
     {
+        if (LevelEditorGlobals.IsInEditMode) return;
         for (int i = 0; i < _colliders.Length; i++)
         {
             if (!_colliders[i].enabled)
@@ -51,7 +53,7 @@ public class IronBoxController : MonoBehaviour {
 
         // Fetched again here in case the player objects did not exist yet when Awake ran.
         if (!_playerDefaultCollider)
-            _playerDefaultCollider = GameManager.Instance.GetPlayerDefaultCollider() as BoxCollider2D;
+            _playerDefaultCollider = GameManager.Instance.GetPlayerDefaultCollider() as CircleCollider2D;
 
         if (!_playerController)
             _playerController = GameManager.Instance.GetPlayer().GetComponent<PlayerController>();
@@ -85,9 +87,9 @@ public class IronBoxController : MonoBehaviour {
 		if (GameManager.Instance.GameState != GameState.Play)
 			return;
 	
-        // Bottom edge of the player's collider in world space: position y plus centre offset minus
-        // half height. With y 2, centre 0.1 and height 1, the bottom is 1.6.
-        float playerYDefaultCollider = _playerDefaultCollider.transform.position.y + _playerDefaultCollider.center.y - _playerDefaultCollider.size.y / 2f; ;
+        // Bottom edge of the player's circle in world space: position y plus centre offset minus
+        // the radius. With y 2, centre 0.1 and radius 0.5, the bottom is 1.6.
+        float playerYDefaultCollider = _playerDefaultCollider.transform.position.y + _playerDefaultCollider.center.y - _playerDefaultCollider.radius; ;
         // Same bottom-edge sum for the platform collider, using this object's position.
         float platformY = transform.position.y + _platform.center.y - _platform.size.y / 2f;
 

@@ -224,6 +224,7 @@ public class LevelChunkLoader
         // "Coin".
         string[] splitedPrefabPath = gameElementData.prefabPath.Split('/');
         GameObject elementObject = GameElementsPoolManager.Instance.GetObjectOfPrefabType( splitedPrefabPath[splitedPrefabPath.Length-1], container, gameElementData.position );
+        if (elementObject != null && elementObject.GetComponent<PowerUpBaseController>() != null) SelveFenAnalytics.Instance.OnPowerUpCreated();
 
         return elementObject;
     }

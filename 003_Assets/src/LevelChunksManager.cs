@@ -151,8 +151,10 @@ public class LevelChunksManager : MonoBehaviour
         while (_loadedChunks.Count > 0)
         {
             LevelChunkController chunkRemoved = _loadedChunks.Dequeue();
-            foreach (Transform children in chunkRemoved.transform)
+            // Backwards: pooling takes each child out of the chunk, and a forward walk would skip every other one.
+            for (int i = chunkRemoved.transform.childCount - 1; i >= 0; i--)
             {
+                Transform children = chunkRemoved.transform.GetChild(i);
                 // Margins are plain objects created per chunk, not pooled elements, so they are
                 // left to go with the chunk's Destroy.
                 if (!children.gameObject.name.Contains("Margin"))
@@ -305,7 +307,7 @@ public class LevelChunksManager : MonoBehaviour
         {
             actualChunk = _loadedChunks.Dequeue();
 
-            for (int i = 0; i < actualChunk.transform.childCount; i++)
+            for (int i = actualChunk.transform.childCount - 1; i >= 0; i--)
             {
                 Transform child = actualChunk.transform.GetChild(i);
                 if (!child.gameObject.name.Contains("Margin"))

@@ -173,7 +173,7 @@ public class LevelEditorManager : MonoBehaviour
                          + Path.DirectorySeparatorChar
                          + @"level_chunk_"
                          + originalChunkName
-                         + "_"
+                         + "_{"
                          + LevelEditorGlobals.currentChunkGUID
                          + "}.xml");
 
@@ -181,7 +181,7 @@ public class LevelEditorManager : MonoBehaviour
                          + Path.DirectorySeparatorChar
                          + @"level_chunk_"
                          + originalChunkName
-                         + "_"
+                         + "_{"
                          + LevelEditorGlobals.currentChunkGUID
                          + "}.png");
         }
@@ -365,6 +365,8 @@ public class LevelEditorManager : MonoBehaviour
                 gameObjectToRemove = gameObject;
 
         LayersGameObjects.Remove(gameObjectToRemove);
+        // Inactive, so that Find does not hand it out to an opened chunk's pieces before it goes at the end of the frame.
+        gameObjectToRemove.SetActive(false);
         Destroy(gameObjectToRemove);
 
         Layers.Remove(layer);

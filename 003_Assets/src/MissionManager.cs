@@ -128,6 +128,7 @@ public class MissionManager : MonoBehaviour, IEventObserver
 
 		Level++;
 		PlayerPrefs.SetInt(PlayerMissionLevelKey, Level);
+		SelveFenAnalytics.Instance.OnMissionLevelUp(Level);
 
 		// Stored progress for the new level's missions is reset to 0 before they are built.
 		LoadMissionsFrom(Level).EraseData();

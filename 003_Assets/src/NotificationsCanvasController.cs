@@ -33,6 +33,7 @@ public class NotificationsCanvasController : CanvasController
         base.Awake();
 
         _instance = this;
+        _isShown = false;
     }
 
     #endregion
@@ -59,7 +60,14 @@ public class NotificationsCanvasController : CanvasController
             {
                 BroadcastMessage("CreateMessageBox", data.message);
             }
+            _isShown = true;
         }
+    }
+
+    protected override void HideScreen()
+    {
+        _isShown = false;
+        base.HideScreen();
     }
 
     public void OnMessageButtonClicked()

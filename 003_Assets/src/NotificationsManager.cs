@@ -316,7 +316,7 @@ public class NotificationsManager : MonoBehaviour
 		else
 		{
 			MessageBoxStruct mbs = _messageBoxQueue.Dequeue();
-		    mbs.callback = _okButtonClicked;
+		    if (_okButtonClicked != null) _okButtonClicked.Invoke();
 			LeanTween.scale(messageBox, Vector3.zero, 0.5f)
 			.setEase(LeanTweenType.easeOutCubic)
 			.setUseEstimatedTime(true)

@@ -105,6 +105,7 @@ public class PlayerScoreController : MonoBehaviour
 			var finalPoints = GetCurrentManeuverPoint();
 
 			ScoreManager.Instance.totalScore += finalPoints;
+			SelveFenAnalytics.Instance.OnScoreSpinPoint(finalPoints);
 
 			OnScorePoints(finalPoints);
 

@@ -64,6 +64,7 @@ public class PowerUpsManager : MonoBehaviour
         }
 
         _currentPowerUp = newPowerUp;
+        SelveFenAnalytics.Instance.OnPowerUpTaken();
         // Start power up animation
         PowerUpEnum enumPower = PowerUpEnum.Magnet;
         // The magnet duration is the default, so any tag other than FrozenClock or DoubleCoins

@@ -175,6 +175,7 @@ public class PrefabsManager : MonoBehaviour
     {
         if (!IsSelected(gameObject))
         {
+            Transform parent = gameObject.transform.parent;
             SelectPrefab(gameObject, multipleAddition);
 
             // Flood-fills over neighbours within 0.5 units that share the same base name and
@@ -187,7 +188,7 @@ public class PrefabsManager : MonoBehaviour
                 string intermediateOuterName = gameObject.name.Replace("(Clone)", string.Empty);
                 if (intermediateCurrentName.Equals(intermediateOuterName))
                 {
-                    if (collider.gameObject.transform.parent.gameObject == gameObject.transform.parent.gameObject)
+                    if (collider.gameObject.transform.parent == parent)
                         SelectRecursively(collider.gameObject, multipleAddition);
                 }
             }

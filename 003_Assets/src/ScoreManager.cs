@@ -105,7 +105,7 @@ public class ScoreManager : MonoBehaviour, IEventObserver {
 		_oldTotalScore = _totalScore;
 		
 		int gainedCoins = _totalCoinsCollected - _oldTotalCoinsCollected;
-		if (!TutorialManager.Instance.isTutorialRunning && gainedCoins > 0) {
+		if (!(TutorialManager.Instance && TutorialManager.Instance.isTutorialRunning) && gainedCoins > 0) {
 			AddEvent("CoinsCollected", gainedCoins);
 			
 			if (_doubleCoinActive) {

@@ -379,6 +379,8 @@ public class SelveFenUtils
 
 	public static string LanguageEnglishNameToLanguageCode(string languageEnglishName)
 	{
+		foreach (System.Globalization.CultureInfo culture in System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.NeutralCultures))
+			if (culture.EnglishName == languageEnglishName) return culture.TwoLetterISOLanguageName;
 		return "en";
 	}
 

@@ -8,7 +8,7 @@ public class SocialManager {
 	public const string AutomaticSignInKey = "AutomaticSignInActivated";
 
 	/// <summary>
-	/// Set only by the SignIn callback; every reporting call below does nothing while it is false.
+	/// Set by the SignIn callback and cleared by SignOut; every reporting call below does nothing while it is false.
 	/// </summary>
 	public static bool Authenticated = false;
 	public static string currentLeaderboardId = string.Empty;
@@ -85,10 +85,10 @@ public class SocialManager {
 	
 	public static void SignOut(Action callback = null) {
 		GameUtil.Log("SocialManager::SignOut ");
-		// Signing out when not authenticated does nothing and the callback never runs;
-		// Authenticated itself is left unchanged here.
+		// Signing out when not authenticated does nothing and the callback never runs.
 		if (Authenticated) {
 			PlayGamesPlatform.Instance.SignOut();
+			Authenticated = false;
 			GameUtil.Log("SocialManager::SignOut - Success");
 			PlayerPrefs.SetInt(AutomaticSignInKey, 0);
 			if (callback != null) {

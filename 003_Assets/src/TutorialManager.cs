@@ -23,6 +23,9 @@ public class TutorialManager : MonoBehaviour {
 	
 	public void StartTutorial() {
 		enabled = true;
+		// A replay (from the settings) starts from the first step, on the instance that runs it.
+		_instance = this;
+		TutorialState = TutorialStateEnum.Tap;
 		
 		isTutorialRunning = true;
 		GameManager.Instance.InitialCountdown = false;

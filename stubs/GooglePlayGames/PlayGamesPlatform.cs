@@ -20,8 +20,8 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        // Test switch: when true the service refuses every sign-in.
-        public static bool RefuseSignIn;
+        // Test switch: when true the service refuses every sign-in (the host sets it from PLAY_GAMES_REFUSE_SIGN_IN=1).
+        public static bool RefuseSignIn = Environment.GetEnvironmentVariable("PLAY_GAMES_REFUSE_SIGN_IN") == "1";
         // What the game sent, in order.
         public static readonly List<(string board, long score)> ReportedScores = new List<(string, long)>();
         public static readonly List<(string achievement, double progress)> ReportedProgress = new List<(string, double)>();

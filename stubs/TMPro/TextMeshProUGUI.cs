@@ -7,5 +7,6 @@ namespace TMPro
     {
         string value = "";
         public string text { get => value; set => this.value = value ?? ""; }
+        public int maxVisibleCharacters = 99999;
     }
 }

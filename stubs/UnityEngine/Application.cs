@@ -45,7 +45,8 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename)
         {
             var path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
-            File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+            try { File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG()); }
+            catch (IOException e) { Debug.LogError("Failed to store screen shot (" + path + "): " + e.Message); }
         }
     }
 

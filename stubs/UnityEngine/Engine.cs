@@ -40,9 +40,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<string> sceneOrder = new List<string>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
-        internal static event Action FrameStart, FixedStep;
-        internal static void OnFrameStart(Action a) => FrameStart += a;
-        internal static void OnFixedStep(Action a) => FixedStep += a;
 
         // ---- calling scripts ----
         static readonly Dictionary<(Type, string), MethodInfo> noArgCache = new Dictionary<(Type, string), MethodInfo>();
@@ -305,7 +302,6 @@ namespace UnityEngine
             Time.frames++;
             Input.BeginFrame();
             WWW.SettleFresh();
-            FrameStart?.Invoke();
             RunStarts();
             while (Time.fixedT + Time.fixedDt <= Time.t + 1e-6)
             {
@@ -313,7 +309,6 @@ namespace UnityEngine
                 Time.inFixed = true;
                 Each("FixedUpdate");
                 Physics2D.Step(Time.fixedDt);
-                FixedStep?.Invoke();
                 Time.inFixed = false;
                 ResumeCoroutines(0);
             }
@@ -335,9 +330,11 @@ namespace UnityEngine
         }
 
         // ---- scenes ----
+        static int loading;
         internal static void LoadScene(string name, bool additive)
         {
             if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return; }
+            loading++;
             if (!additive)
             {
                 foreach (var g in sceneObjects.ToArray())
@@ -353,6 +350,9 @@ namespace UnityEngine
                         var m = Messages.FindMethod(b.GetType(), "OnLevelWasLoaded", 1);
                         if (m != null) Invoke(b, m, new object[] { Application.loadedLevel });
                     }
+            loading--;
+            // a load asked for while this one was being built runs after it, as at the end of a frame
+            if (loading == 0 && !inFrame && pendingLoad != null) { var l = pendingLoad; pendingLoad = null; l(); }
         }
         internal static void BuildScene(Action build)
         {
@@ -364,7 +364,7 @@ namespace UnityEngine
         internal static void RequestLoad(string name, bool additive, AsyncOperation op)
         {
             Action a = () => { LoadScene(name, additive); if (op != null) op.isDone = true; };
-            if (inFrame) pendingLoad += a; else a();
+            if (inFrame || loading > 0) pendingLoad += a; else a();
         }
 
         internal static void Broadcast(string method, object arg)
@@ -381,7 +381,7 @@ namespace UnityEngine
         {
             foreach (var g in sceneObjects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             sceneObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); pendingAwake.Clear();
-            templateScope = deferAwake = 0; inFrame = false; levelLoadTime = 0; pendingLoad = null;
+            templateScope = deferAwake = loading = 0; inFrame = false; levelLoadTime = 0; pendingLoad = null;
             scenes.Clear(); sceneOrder.Clear(); prefabs.Clear();
         }
     }

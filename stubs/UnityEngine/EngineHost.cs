@@ -28,7 +28,10 @@ namespace UnityEngine
             Screen.Reset();
             Random.Reset();
             Application.Reset();
+            Resources.Reset();
             Physics2D.Reset();
+            WWW.unsettled.Clear();
+            AudioListener.volume = 1f;
             Log.Clear(); ErrorCount = ExceptionCount = VibrateCount = 0;
             OpenedUrls.Clear(); AndroidCalls.Clear(); QuitRequested = false;
         }

@@ -100,7 +100,9 @@ namespace UnityEngine
         internal static bool Clicked(string label)
         {
             string name = nextName; nextName = null;
-            int i = queued.IndexOf(Key(label));
+            // "Layer 2/Select" is the Select button drawn after the label "Layer 2".
+            int i = queued.IndexOf(lastLabel + "/" + Key(label));
+            if (i < 0) i = queued.IndexOf(Key(label));
             if (i < 0 && name != null) i = queued.IndexOf(name);
             if (i < 0 || !enabled) return false;
             queued.RemoveAt(i);

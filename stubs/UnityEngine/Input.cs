@@ -67,17 +67,11 @@ namespace UnityEngine
         public static bool GetKey(string name) => GetKey(Key(name));
         public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
         public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
-        public static bool anyKey => keysNow.Count > 0 || mouseNow.Any(b => b);
         public static bool anyKeyDown => keysNow.Any(k => !keysPrev.Contains(k)) || Enumerable.Range(0, 7).Any(GetMouseButtonDown);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-        public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0;
         public static Touch[] touches => (Touch[])touchList.Clone();
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported => true;
-        public static Vector3 acceleration => new Vector3(0, 0, -1);
 
         static KeyCode Key(string name)
         {

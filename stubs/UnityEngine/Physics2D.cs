@@ -117,8 +117,9 @@ namespace UnityEngine
         public Collision2D(Collider2D collider) { this.collider = collider; }
         public Collider2D collider { get; set; }
         public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public Transform transform => collider != null ? collider.transform : null;
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
+        // The incoming object is the body's when the collider has one, else the collider's.
+        public Transform transform => rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null;
+        public GameObject gameObject => transform != null ? transform.gameObject : null;
         public ContactPoint2D[] contacts { get; set; } = new ContactPoint2D[0];
         public Vector2 relativeVelocity { get; set; }
         public bool enabled { get; set; } = true;

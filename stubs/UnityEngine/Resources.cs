@@ -74,8 +74,6 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
         internal static void Reset() => placeholders.Clear();
     }
 

@@ -234,7 +234,7 @@ namespace Assets.REST {
 			RESTManager restManager = RESTManager.Instance;
 			
 			//  request timeout
-			float elapsedTime = 0;
+			float elapsedTime = 0, startTime = Time.realtimeSinceStartup;
 			// After a timeout the loop breaks with IsDisposed set, and the response check then
 			// reports failure.
 			while (!requestState.WebRequest.isDone) {
@@ -252,7 +252,7 @@ namespace Assets.REST {
 					yield return sleepSteps.Current;
 				}
 				
-				elapsedTime += restManager.deltaTime;
+				elapsedTime = Time.realtimeSinceStartup - startTime;
 			}
             
 			GameUtil.Log(Rest.DEBUG_TAG + "end request: " + elapsedTime);

@@ -1,0 +1,343 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Storage;
+using GameStore;
+using GooglePlayGames;
+using Host;
+using TMPro;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// A run (jobs 7-15): played through the game's own classes as the host joins them; contacts and triggers sent as physics would.
+public class RunTests
+{
+	static void Log(string s) { File.AppendAllText("/tmp/h6/log.txt", s + "\n"); }
+
+	static GameManager Game { get { return GameManager.Instance; } }
+	static PlayerController Player { get { return Game.player.GetComponent<PlayerController>(); } }
+	static TextMeshProUGUI Indicator { get { return Object.FindObjectOfType<ImageIndicatorController>().GetComponent<TextMeshProUGUI>(); } }
+
+	// Boots with the tutorial played and starts a run; with countdown, waits until it is over.
+	static void Play(bool countdown = true, Action prepare = null)
+	{
+		TestGame.Boot(() => { TestGame.TutorialPlayed(); if (prepare != null) prepare(); });
+		TestGame.Send(Tags.GUIManager, "OnPlayButtonClicked");
+		touching = inside = false;
+		if (countdown) Run(6.5f);
+	}
+
+	// Steps the game with the water met as the physics engine would meet the player's water collider: solid (the player
+	// rests on it, with collision messages) until that collider turns trigger for a dive, then a trigger pair.
+	static void Run(float seconds)
+	{
+		for (int i = 0, n = (int)Math.Round(seconds / Commands.FrameTime); i < n; i++)
+		{
+			EngineHost.Step(1, Commands.FrameTime);
+			// The player's animator controller takes its triggers with its transitions (there is no controller asset).
+			foreach (string trigger in new[] { "Jump", "StartRoll", "StopRoll", "Land", "HitLow" })
+				GameObject.FindWithTag(Tags.Player_Sprite).GetComponent<Animator>().ResetTrigger(trigger);
+			Water();
+		}
+	}
+
+	static bool touching, inside;
+
+	static void Water()
+	{
+		Collider2D water = GameObject.FindWithTag(Tags.Water).collider2D, mine = GameObject.FindWithTag(Tags.Player_WaterCollider).collider2D;
+		float depth = water.bounds.max.y - mine.bounds.min.y;
+		if (mine.isTrigger || inside)
+		{
+			if (depth > 0 || inside) Pair(water, mine, "OnTrigger" + (depth <= 0 ? "Exit" : inside ? "Stay" : "Enter") + "2D", w => w, m => m);
+			inside = depth > 0 && mine.isTrigger;
+			touching = false;
+		}
+		else if (depth > 0 || touching)
+		{
+			if (depth > 0)
+			{
+				Rigidbody2D body = Game.player.rigidbody2D;
+				body.transform.position += new Vector3(0, depth - 0.05f, 0);
+				if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
+			}
+			Pair(water, mine, "OnCollision" + (depth <= 0 ? "Exit" : touching ? "Stay" : "Enter") + "2D", w => new Collision2D(w), m => new Collision2D(m));
+			touching = depth > 0;
+		}
+	}
+
+	static void Pair(Collider2D water, Collider2D mine, string message, Func<Collider2D, object> toMine, Func<Collider2D, object> toWater)
+	{
+		mine.SendMessage(message, toMine(water), SendMessageOptions.DontRequireReceiver);
+		water.SendMessage(message, toWater(mine), SendMessageOptions.DontRequireReceiver);
+	}
+
+	static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += Commands.FrameTime) Run(Commands.FrameTime);
+		Assert.True(condition());
+	}
+
+	[Fact]
+	public void StartRunCountsDownStartsTheClockLaysChunksAndShowsAnAdEveryThirdRun()
+	{
+		Play(false, () => AdColonyManager.Instance.RunCountsControl = 0);
+		Assert.Equal("5", Indicator.text);
+		Assert.True(Player.blockInput);
+		Assert.False(Game.RunClock);
+		Assert.Empty(Object.FindObjectsOfType<LevelChunkController>());
+
+		WaitFor(() => Indicator.text == "Go!", 5.1f);
+		Assert.True(Indicator.maxVisibleCharacters < 3);
+		TestGame.Wait(1.2f);
+		Assert.Equal("", Indicator.text);
+		Assert.True(Game.RunClock);
+		Assert.False(Player.blockInput);
+		Assert.NotEmpty(Object.FindObjectsOfType<LevelChunkController>());
+		TestGame.Wait(1);
+		Assert.True(Game.RemainingTime < 15);
+
+		for (int run = 2; run <= 3; run++)
+		{
+			TestGame.Send(Tags.GUIManager, "OnPauseClicked");
+			TestGame.Send(Tags.GUIManager, "OnPauseScreenRestartButtonClicked");
+		}
+		Assert.Single(AdColony.ShownAds);
+		Assert.Equal(0, AdColonyManager.Instance.RunCountsControl);
+		Assert.Equal(GameState.Play, Game.GameState);
+		Assert.Equal("5", Indicator.text);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	const string Elements = "Prefabs/Gameplay/GameElements/";
+
+	// A chunk element placed at the player's position plus offset (as a chunk lays it from its pool).
+	static GameObject Place(string prefab, float dx = 0, float dy = 0)
+	{
+		GameObject element = Object.Instantiate(Resources.Load<GameObject>(Elements + prefab));
+		element.transform.position = Game.player.transform.position + new Vector3(dx, dy, 0);
+		return element;
+	}
+
+	// What a button of the GUI does: its message broadcast from the GUI root, which the screens' own handlers also hear.
+	static void Click(string message)
+	{
+		GUIManager.Instance.BroadcastMessage(message);
+		Run(0.1f);
+	}
+
+	static void HitBomb()
+	{
+		Place("Obstacles/Bombs/Bomb_OnWater_Default", 1).SendMessage("OnCollisionEnter2D", new Collision2D(Game.playerDefaultCollider));
+		Run(0.1f);
+	}
+
+	[Fact]
+	public void GameOverShowsScoreKeepsTheBestAddsRunCoinsAndReportsTheScore()
+	{
+		Play();
+		Place("Collectibles/Coin_Basic");
+		Run(0.1f);
+		Assert.Equal(1, ScoreManager.Instance.totalCoinsCollected);
+		Game.RemainingTime = 0.5f;
+		Run(1);
+		Assert.Equal("Time's Up!", Indicator.text);
+		Assert.Equal(0, Time.timeScale);
+		Run(3.5f);
+		GameOverCanvasController over = Object.FindObjectOfType<GameOverCanvasController>();
+		Assert.Equal("GameOver", TestGame.CurrentScreen());
+		Assert.True(over.IsVisible);
+		int score = ScoreManager.Instance.totalScore;
+		Assert.True(score > 0);
+		Assert.Equal(score.ToString(), over.scoreText.text);
+		Assert.Equal(score.ToString(), over.highscoreText.text);
+		Assert.Equal(score, GameStorageManager.Instance.HighScore.Score);
+		Assert.Equal(1, GameStorageManager.Instance.Player.Coins);
+		Assert.Equal(score, PlayGamesPlatform.ReportedScores.Single().score);
+
+		// A second chance: the bomb shows the continue heart, continuing refills the clock; the next bomb ends the run.
+		GameStoreManager.AddConsumable(GameStoreManager.StoreItemType.SecondChanceConsumable);
+		Click("OnGameOverScreenRestartButtonClicked");
+		Run(6.5f);
+		HitBomb();
+		UseConsumablesCanvasController consumables = Object.FindObjectOfType<UseConsumablesCanvasController>();
+		Assert.True(consumables.continuePanel.activeSelf);
+		Assert.Equal(GameState.Pause, Game.GameState);
+		consumables.OnContinueClicked();
+		Run(1);
+		Assert.Equal(GameState.Play, Game.GameState);
+		Assert.True(Game.RunClock);
+		Assert.InRange(Game.RemainingTime, 13.5f, 14.5f);
+		Assert.Equal(0, GameStorageManager.Instance.GetTotalItemCount(GameStoreManager.StoreItemType.SecondChanceConsumable));
+		HitBomb();
+		Assert.Equal("Game Over!", Indicator.text);
+		Run(3.5f);
+		Assert.Equal("GameOver", TestGame.CurrentScreen());
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	static void Paused(bool paused)
+	{
+		Assert.Equal(paused ? "Pause" : "Game", TestGame.CurrentScreen());
+		Assert.Equal(paused ? 0 : 1, Time.timeScale);
+		Assert.Equal(!paused, Game.RunClock);
+		Assert.Equal(paused, Object.FindObjectOfType<PauseCanvasController>().IsVisible);
+	}
+
+	[Fact]
+	public void PauseByButtonBackKeyOrFocusLossResumesRestartsAndGoesHome()
+	{
+		Play();
+		Click("OnPauseClicked");
+		Paused(true);
+		Assert.False(Object.FindObjectOfType<HUDCanvasController>().IsVisible);
+		float left = Game.RemainingTime;
+		Run(2);
+		Assert.Equal(left, Game.RemainingTime);
+		EngineHost.PressKey(KeyCode.Escape);
+		Run(0.5f);
+		Paused(false);
+		EngineHost.PressKey(KeyCode.Escape);
+		Run(0.5f);
+		Paused(true);
+		Click("OnPauseScreenResumeButtonClicked");
+		Run(0.5f);
+		Paused(false);
+		EngineHost.SendFocus(false);
+		Run(0.5f);
+		Paused(true);
+
+		Click("OnPauseScreenRestartButtonClicked");
+		Assert.Equal("5", Indicator.text);
+		Assert.Equal(0, ScoreManager.Instance.totalScore);
+		Assert.True(Game.player.transform.position.x < 1);
+		Run(6.5f);
+		Paused(false);
+		Click("OnPauseClicked");
+		Click("OnPauseScreenHomeButtonClicked");
+		Run(1);
+		Assert.Equal("Home", TestGame.CurrentScreen());
+		Assert.Equal(GameState.Home, Game.GameState);
+		Assert.Empty(Object.FindObjectsOfType<LevelChunkController>());
+		Assert.False(Object.FindObjectOfType<PauseCanvasController>().IsVisible);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void HeadStartSpeedsThePlayerForFiveSecondsWithMoreTime()
+	{
+		Play(false, () => GameStoreManager.AddConsumable(GameStoreManager.StoreItemType.HeadStartConsumable));
+		Object.FindObjectOfType<UseConsumablesCanvasController>().OnHeadStartClicked();
+		Run(6.5f);
+		Assert.Equal(0, GameStorageManager.Instance.GetTotalItemCount(GameStoreManager.StoreItemType.HeadStartConsumable));
+		Assert.Equal(14, Player.minimunSpeed);
+		Assert.InRange(Game.RemainingTime, 24, 25);
+		Run(5);
+		Assert.Equal(PlayerController.initialMinimunSpeed, Player.minimunSpeed);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	static void Press(bool down)
+	{
+		EngineHost.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0));
+		EngineHost.SetMouseButton(0, down);
+		Run(Commands.FrameTime);
+	}
+
+	// The highest the player gets within the time.
+	static float Peak(float seconds)
+	{
+		float top = float.MinValue;
+		for (float t = 0; t < seconds; t += Commands.FrameTime)
+		{
+			Run(Commands.FrameTime);
+			top = Math.Max(top, Game.player.transform.position.y);
+		}
+		return top;
+	}
+
+	[Fact]
+	public void PlayerJumpsLongJumpsSpinsDivesSurfacesLandsAndRecoversFromATumble()
+	{
+		Play();
+		Assert.True(Player.canJump);
+		float ground = Game.player.transform.position.y;
+		Press(true);
+		Press(false);
+		Assert.True(Player.isJumping);
+		float tap = Peak(1.5f) - ground;
+		Assert.True(Player.canJump);
+		Press(true);
+		float hold = Peak(0.6f);
+		Press(false);
+		hold = Math.Max(hold, Peak(1.5f)) - ground;
+		Assert.True(hold > tap * 1.5f);
+		Assert.True(Player.canJump);
+
+		// A tap in the air jumps again and spins while held; spinning into the water dives; let go, the player surfaces.
+		Press(true);
+		Press(false);
+		Run(0.2f);
+		Press(true);
+		Assert.True(Player.isDoubleJumping && Player.isRolling);
+		WaitFor(() => Player.isUnderWater, 2);
+		Press(false);
+		WaitFor(() => !Player.isUnderWater, 3);
+		Assert.True(Player.isJumping);
+		Assert.True(Game.player.rigidbody2D.velocity.y >= 5);
+		WaitFor(() => Player.canJump, 3);
+
+		// An island hit tumbles the player; on the water it recovers.
+		Collider2D island = Place("Obstacles/Isles/Island_Tall_Default", 0, 10).collider2D;
+		GameObject.FindWithTag(Tags.Player_DefaultCollider).SendMessage("OnCollisionEnter2D", new Collision2D(island));
+		Assert.True(Player.isTumbling);
+		WaitFor(() => Player.isRecovering, 3);
+		WaitFor(() => !Player.isRecovering && !Player.isTumbling, 3);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void TutorialOnTheFirstRunStepsByDistanceStartsTheClockAndHandsOverToNormalPlay()
+	{
+		TestGame.Boot();
+		touching = inside = false;
+		TestGame.Send(Tags.GUIManager, "OnPlayButtonClicked");
+		Assert.True(GameManager.IsOnTutorial);
+		Assert.Equal("", Indicator.text);
+		TextMeshProUGUI text = Object.FindObjectOfType<ExplanationTextController>().GetComponent<TextMeshProUGUI>();
+		Run(3.5f);
+		Assert.True(text.enabled);
+		Assert.StartsWith("<color=#DD4411>Tap</color> to jump", text.text);
+		Assert.True(text.transform.localPosition.x > 0);
+		Assert.False(Game.RunClock);
+		WaitFor(() => TutorialManager.Instance.TutorialState == TutorialStateEnum.DoubleJump, 20);
+		Assert.False(text.enabled);
+		WaitFor(() => TutorialManager.Instance.TutorialState == TutorialStateEnum.Time, 40);
+		Run(2.5f);
+		Assert.True(Game.RunClock);
+		Assert.True(Object.FindObjectOfType<HUDCanvasController>().IsVisible);
+		Assert.StartsWith("You have", text.text);
+		Assert.True(text.transform.localPosition.x < 0);
+
+		WaitFor(() => !GameManager.IsOnTutorial, 30);
+		Assert.Equal(TutorialStateEnum.End, TutorialManager.Instance.TutorialState);
+		Assert.True(GameStorageManager.Instance.Settings.HasPlayedTutorial);
+		Assert.InRange(Game.RemainingTime, 19.5f, 20);
+		Run(2);
+		Assert.True(Game.RunClock);
+		Assert.True(ScoreManager.Instance.totalScore > 0);
+
+		// Replayed from the settings, it starts again from its first step.
+		Click("OnPauseClicked");
+		Click("OnPauseScreenHomeButtonClicked");
+		Object.FindObjectOfType<SettingsCanvasController>().SendMessage("OnTutorialButtonClicked");
+		TestGame.Send(Tags.MainCamera, "CameraUpAnimationEnded");
+		Run(4);
+		Assert.Equal("Game", TestGame.CurrentScreen());
+		Assert.True(GameManager.IsOnTutorial);
+		Assert.Equal(TutorialStateEnum.Tap, TutorialManager.Instance.TutorialState);
+		Assert.StartsWith("<color=#DD4411>Tap</color> to jump", text.text);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+}

@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Storage;
+using GooglePlayGames;
+using Host;
+using UnityEngine;
+using Xunit;
+
+// The menu screens from Home (jobs 3 to 6), driven with the host's commands: the buttons' messages, the back key, the
+// camera's animation events and touches on the uGUI controls.
+public class ScreenTests
+{
+	static void Do(params string[] lines)
+	{
+		foreach (string line in lines) Commands.Run(line, null);
+	}
+
+	static T Screen<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+	static void Boot(bool refuseSignIn = false)
+	{
+		TestGame.Boot(() => { SocialManager.Authenticated = false; PlayGamesPlatform.RefuseSignIn = refuseSignIn; TestGame.TutorialPlayed(); });
+	}
+
+	[Fact]
+	public void HomeOpensEachScreenAndTheBackKeyStepsBack()
+	{
+		Boot();
+		HomeCanvasController home = Screen<HomeCanvasController>();
+		var screens = new (string button, string screen, CanvasController canvas)[] {
+			("OnSettingsButtonClicked", "Settings", Screen<SettingsCanvasController>()),
+			("OnMissionsButtonClicked", "Missions", Screen<MissionCanvasController>()),
+			("OnHomeScreenStoreButtonClicked", "Store", Screen<StoreCanvasController>()),
+			("OnGetCoinsButtonClicked", "CoinsPack", Screen<CoinsPacksCanvasController>()),
+		};
+		foreach (var (button, screen, canvas) in screens)
+		{
+			Do("send GUIManager " + button, "event MainCamera CameraDownAnimationEnded", "wait 0.5");
+			Assert.Equal(screen, TestGame.CurrentScreen());
+			Assert.True(canvas.IsVisible && !home.IsVisible, screen);
+			Do("key Escape", "event MainCamera CameraUpAnimationEnded", "wait 0.5");
+			Assert.Equal("Home", TestGame.CurrentScreen());
+			Assert.True(home.IsVisible && !canvas.IsVisible, screen);
+		}
+
+		// Credits open from Settings; back returns to Settings, then Home.
+		Do("send GUIManager OnSettingsButtonClicked", "event MainCamera CameraDownAnimationEnded", "send GUIManager OnSettingsScreenCreditsClicked", "wait 0.5");
+		Assert.True(Screen<CreditsCanvasController>().IsVisible && !Screen<SettingsCanvasController>().IsVisible);
+		Do("key Escape", "wait 0.5");
+		Assert.Equal("Settings", TestGame.CurrentScreen());
+		Assert.True(Screen<SettingsCanvasController>().IsVisible && !Screen<CreditsCanvasController>().IsVisible);
+		Do("key Escape", "event MainCamera CameraUpAnimationEnded", "wait 0.5");
+		Assert.Equal("Home", TestGame.CurrentScreen());
+		Assert.Empty(EngineHost.AndroidCalls);
+		Assert.Equal(0, EngineHost.ErrorCount);
+	}
+
+	[Fact]
+	public void SettingsSaveSoundAndVibrationOpenThePolicyAndReplayTheTutorial()
+	{
+		Boot();
+		Do("send GUIManager OnSettingsButtonClicked", "event MainCamera CameraDownAnimationEnded", "wait 0.5");
+		Assert.True(Screen<SettingsCanvasController>().soundButton.isOn);
+		Do("click SoundToggle", "click VibrationToggle", "send GUIManager OnPrivacyPolicyClicked");
+		Assert.False(GameStorageManager.Instance.Settings.SoundEnabled);
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.True(GameStorageManager.Instance.Settings.VibrationEnabled);
+		Assert.Equal("https://gamestudio.example/privacypolicy.html", EngineHost.OpenedUrls.Single());
+
+		// The tutorial replays once the camera is up; a hit on an island then vibrates.
+		Do("send GUIManager OnTutorialButtonClicked", "event MainCamera CameraUpAnimationEnded", "wait 1");
+		Assert.Equal("Game", TestGame.CurrentScreen());
+		Assert.True(GameManager.IsOnTutorial && TutorialManager.Instance.isTutorialRunning);
+		GameObject island = new GameObject("Island") { tag = Tags.Obstacle_Island };
+		GameObject.FindGameObjectWithTag(Tags.Player_DefaultCollider).SendMessage("OnCollisionEnter2D", new Collision2D(island.AddComponent<BoxCollider2D>()));
+		Assert.Equal(1, EngineHost.VibrateCount);
+	}
+
+	[Fact]
+	public void MessageBoxButtonsRunTheirCallbacksAndHoldTheBackKey()
+	{
+		// Refused at start-up: the retry box; while it shows, the back key does not leave Home.
+		Boot(refuseSignIn: true);
+		NotificationsCanvasController box = Screen<NotificationsCanvasController>();
+		Assert.True(NotificationsCanvasController.IsShown && box.IsVisible);
+		Assert.Equal("Try again", box.messageBox.GetComponent<MessageBoxController>().button1.GetComponentInChildren<UnityEngine.UI.Text>().text);
+		Do("key Escape");
+		Assert.Empty(EngineHost.AndroidCalls);
+		PlayGamesPlatform.RefuseSignIn = false;
+		Do("click Button1", "wait 0.5");
+		Assert.True(SocialManager.Authenticated);
+		Assert.False(NotificationsCanvasController.IsShown || box.IsVisible);
+
+		// A one-button box runs its callback from OK; then the back key leaves Home again.
+		int ok = 0;
+		GUIManager.Instance.SendMessage("OnRequiredMessageBox", new MessageBoxData { message = "Hello", callback = () => ok++ });
+		Assert.False(box.messageBox.GetComponent<MessageBoxController>().button1.activeSelf);
+		Do("wait 0.5", "click OkButton", "wait 0.5", "key Escape");
+		Assert.Equal(1, ok);
+		Assert.Contains(EngineHost.AndroidCalls, call => call.Contains("moveTaskToBack"));
+	}
+
+	[Fact]
+	public void LegacyMessageBoxesQueueAndTheirButtonIsPressedThroughTheGuiLayer()
+	{
+		Boot();
+		NotificationsManager notifications = NotificationsManager.Instance;
+		TestGame.Wait(0.1f);
+		List<string> clicked = new List<string>();
+		notifications.MessageBox("First", () => clicked.Add("First"));
+		notifications.MessageBox("Second", () => clicked.Add("Second"));
+		Assert.True(NotificationsManager.IsShown);
+		Assert.Equal(0f, Time.timeScale);
+
+		Do("tap", "wait 1");
+		Assert.Equal("Second", notifications.GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(new[] { "First" }, clicked);
+		Assert.Equal("Second", notifications.GetComponentInChildren<TextMesh>().text);
+		Do("tap", "wait 1");
+		Assert.Equal(new[] { "First", "Second" }, clicked);
+		Assert.False(NotificationsManager.IsShown);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void GooglePlaySignsInAtStartUpAndOutAndInFromHome()
+	{
+		Boot();
+		Assert.True(SocialManager.Authenticated);
+		Do("send GUIManager OnHomeRankingButtonClicked", "send GUIManager OnHomeAchievementsButtonClicked", "wait 0.5");
+		Assert.Equal(new[] { "Leaderboard", "Achievements" }, PlayGamesPlatform.ShownUIs);
+
+		Do("click GoogleSignOut");
+		Assert.False(SocialManager.Authenticated);
+		Assert.True(Screen<HomeCanvasController>().googleSignInButton.activeSelf);
+
+		// Ranking while signed out asks to sign in; "Sign In" does so a second later, and the ranking then opens.
+		Do("send GUIManager OnHomeRankingButtonClicked", "wait 0.5", "click Button1", "wait 1.5", "send GUIManager OnHomeRankingButtonClicked");
+		Assert.True(SocialManager.Authenticated);
+		Assert.True(Screen<HomeCanvasController>().googleSignOutButton.activeSelf);
+		Assert.Equal("Leaderboard", PlayGamesPlatform.ShownUIs.Last());
+		Assert.Equal(3, PlayGamesPlatform.ShownUIs.Count);
+	}
+}
