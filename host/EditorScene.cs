@@ -84,7 +84,7 @@ namespace Host
 			LevelChunksManager manager = LevelChunksManager.Instance;
 			if (manager == null) { chunksState = null; return; }
 			Queue<LevelChunkController> chunks = (Queue<LevelChunkController>)typeof(LevelChunksManager).GetField("_loadedChunks", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
-			string state = "chunks: " + (chunks.Count == 0 ? "none" : string.Join(", ", chunks.Select(c => c.chunkName + " at " + c.transform.position.x.ToString("0.#"))));
+			string state = "chunks: " + (chunks.Count == 0 ? "none" : string.Join(", ", chunks.Select(c => c.chunkName + " at " + c.transform.position.x.ToString("0.#", CultureInfo.InvariantCulture))));
 			if (state != chunksState) Console.WriteLine(chunksState = state);
 		}
 

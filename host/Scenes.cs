@@ -23,11 +23,12 @@ namespace Host
 		static void World()
 		{
 			GameObject managers = Obj("GameManager", null, Tags.GameManager, typeof(GameManager), typeof(MissionManager), typeof(ScoreManager),
-				typeof(ObjectTrackerManager), typeof(AchievementsManager));
+				typeof(AchievementsManager));
 			Obj("SelveFenAnalytics", null, Tags.AnalyticsObject, typeof(SelveFenAnalytics));
 			Obj("LevelChunksManager", null, Tags.LevelChunksManager, typeof(LevelChunksManager));
 
-			GameObject root = Obj("Player", null, Tags.Player);
+			// The stunt trackers hear the player's stumbles and bad touchdowns, which it sends upwards.
+			GameObject root = Obj("Player", null, Tags.Player, typeof(ObjectTrackerManager));
 			GameObject player = Obj("PlayerController", root.transform, Tags.Player_Controller, typeof(Rigidbody2D), typeof(PlayerController),
 				typeof(PlayerScoreController), typeof(PlayerFXController), typeof(CollectibleTargetController));
 			player.rigidbody2D.gravityScale = 1;

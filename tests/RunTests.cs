@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Storage;
@@ -19,10 +20,12 @@ public class RunTests
 	static PlayerController Player { get { return Game.player.GetComponent<PlayerController>(); } }
 	static TextMeshProUGUI Indicator { get { return Object.FindObjectOfType<ImageIndicatorController>().GetComponent<TextMeshProUGUI>(); } }
 
-	// Boots with the tutorial played and starts a run; with countdown, waits until it is over.
-	static void Play(bool countdown = true, Action prepare = null)
+	// Boots with the tutorial played and starts a run (after home, if given, ran on the Home screen); with countdown, waits
+	// until it is over.
+	static void Play(bool countdown = true, Action home = null)
 	{
-		TestGame.Boot(() => { TestGame.TutorialPlayed(); if (prepare != null) prepare(); });
+		TestGame.Boot(TestGame.TutorialPlayed);
+		if (home != null) home();
 		TestGame.Send(Tags.GUIManager, "OnPlayButtonClicked");
 		touching = inside = false;
 		if (countdown) Run(6.5f);
@@ -115,9 +118,9 @@ public class RunTests
 	// A chunk element placed at the player's position plus offset (as a chunk lays it from its pool).
 	static GameObject Place(string prefab, float dx = 0, float dy = 0)
 	{
-		GameObject element = Object.Instantiate(Resources.Load<GameObject>(Elements + prefab));
-		element.transform.position = Game.player.transform.position + new Vector3(dx, dy, 0);
-		return element;
+		GameElementsPoolManager pools = GameElementsPoolManager.Instance;
+		return pools.GetObjectOfPrefabType(Path.GetFileName(prefab), null, Game.player.transform.position + new Vector3(dx, dy, 0))
+			?? pools.GetObjectOfPrefabType(Resources.Load<GameObject>(Elements + prefab), null, Vector3.zero);
 	}
 
 	// What a button of the GUI does: its message broadcast from the GUI root, which the screens' own handlers also hear.
@@ -339,5 +342,150 @@ public class RunTests
 		Assert.Equal(TutorialStateEnum.Tap, TutorialManager.Instance.TutorialState);
 		Assert.StartsWith("<color=#DD4411>Tap</color> to jump", text.text);
 		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void SpinScoresByDistanceWithItsTrickTextDoubledByTheDoubleScore()
+	{
+		Play(false, () => GameStoreManager.AddConsumable(GameStoreManager.StoreItemType.PointsMultiplierConsumable));
+		Object.FindObjectOfType<UseConsumablesCanvasController>().On2xScoreClicked();
+		Run(6.5f);
+		Assert.Equal("x2", Object.FindObjectOfType<HUDCanvasController>().multiplierLabel.text);
+		int distance = ScoreManager.Instance.totalScore;
+		Run(1);
+		Assert.True(ScoreManager.Instance.totalScore > distance);
+
+		ManeuverText trick = Object.FindObjectOfType<ManeuverText>();
+		Press(true);
+		Press(false);
+		Run(0.2f);
+		Press(true);
+		Run(0.6f);
+		Press(false);
+		int before = ScoreManager.Instance.totalScore;
+		WaitFor(() => !Object.FindObjectOfType<RollingManeuver>().IsStarted(), 3);
+		Assert.Equal("Spinning", trick.descriptionText.text);
+		int points = int.Parse(trick.pointsText.text.TrimStart('+'));
+		Assert.True(points > 0 && points % 10 == 0);
+		Assert.True(ScoreManager.Instance.totalScore - before >= points);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void CoinsAndPowerUpsMagnetDoubleCoinsFrozenClockAndExpiry()
+	{
+		Play();
+		LevelChunksManager.Instance.RemoveChunks();
+		Place("Collectibles/Coin_Basic", 0.3f, 1.2f);
+		Run(0.5f);
+		Assert.Equal(0, ScoreManager.Instance.totalCoinsCollected);
+
+		Place("PowerUps/PowerUp_Magnet");
+		Run(0.1f);
+		Assert.Equal(Tags.PowerUps_Magnet, PowerUpsManager.Instance.GetCurrentActivePowerUpTag());
+		Assert.True(PowerUpsManager.Instance.PowerUpClock.MagnetImage.enabled);
+		Place("Collectibles/Coin_Basic", 0.3f, 1.2f);
+		Run(1.5f);
+		Assert.Equal(1, ScoreManager.Instance.totalCoinsCollected);
+
+		Place("PowerUps/PowerUp_DoubleCoins");
+		Run(0.1f);
+		Assert.Equal(Tags.PowerUps_DoubleCoins, PowerUpsManager.Instance.GetCurrentActivePowerUpTag());
+		Place("Collectibles/Coin_Basic");
+		Run(0.1f);
+		Assert.Equal(3, ScoreManager.Instance.totalCoinsCollected);
+
+		Place("PowerUps/PowerUp_FrozenClock");
+		Run(0.1f);
+		Assert.False(Game.RunClock);
+		float left = Game.RemainingTime;
+		Run(9);
+		Assert.Equal(left, Game.RemainingTime);
+		Run(1.5f);
+		Assert.Equal("", PowerUpsManager.Instance.GetCurrentActivePowerUpTag());
+		Assert.True(Game.RunClock);
+		Assert.True(Game.RemainingTime < left);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void BonusRingsCheckpointsAndBoxesAsThePlayerMeetsThem()
+	{
+		Play();
+		LevelChunksManager.Instance.RemoveChunks();
+		Collider2D me = Game.playerDefaultCollider;
+		float left = Game.RemainingTime;
+		Place("Obstacles/Bonus/BonusRing_Time", 1).SendMessage("OnTriggerEnter2D", me);
+		Run(0.3f);
+		Assert.InRange(Game.RemainingTime, left + 2.5f, left + 3);
+		Place("Obstacles/Bonus/BonusRing_Speed", 1).SendMessage("OnTriggerEnter2D", me);
+		Run(0.3f);
+		Assert.True(Game.player.rigidbody2D.velocity.x > PlayerController.initialMinimunSpeed + 0.1f);
+
+		int score = ScoreManager.Instance.totalScore;
+		left = Game.RemainingTime;
+		Place("Obstacles/Bonus/Checkpoint_OnWater_Default", 0.2f);
+		Run(0.1f);
+		Assert.InRange(Game.RemainingTime, 14.8f, 15);
+		Assert.True(ScoreManager.Instance.totalScore - score >= Mathf.FloorToInt(left * 50) - 5);
+
+		// Boxes break on the player's default collider (the iron box measures it as the circle it is); wood pushes back.
+		foreach (string box in new[] { "Box_OnWater_Default", "IronBox_OnWater_Default" })
+		{
+			GameObject obstacle = Place("Obstacles/Boxes/" + box, 0.5f);
+			Run(0.2f);
+			obstacle.SendMessage("OnTriggerEnter2D", me);
+			Assert.All(obstacle.GetComponentsInChildren<Collider2D>(), c => Assert.False(c.enabled));
+			Assert.Equal(0, obstacle.GetComponent<SpriteRenderer>().color.a);
+		}
+		Assert.True(Player.externalForceApplied);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	class Events : List<string>, IEventObserver
+	{
+		public void ReceiveEvent(string name, float value) { Add(name); }
+	}
+
+	static void Tumble()
+	{
+		Collider2D island = Place("Obstacles/Isles/Island_Tall_Default", 0, 10).collider2D;
+		GameObject.FindWithTag(Tags.Player_DefaultCollider).SendMessage("OnCollisionEnter2D", new Collision2D(island));
+	}
+
+	[Fact]
+	public void StuntsOverIslandRampAndPlatformsFireTheirEventsInEachRun()
+	{
+		// A run that ends just after a tumble: the next run's island jumps still count.
+		Play();
+		Run(3);
+		Tumble();
+		Click("OnPauseClicked");
+		Click("OnPauseScreenRestartButtonClicked");
+		Run(6.5f);
+		LevelChunksManager.Instance.RemoveChunks();
+		Events events = new Events();
+		EventTracker.Instance.AddObserver(events);
+
+		Place("Obstacles/Isles/Island_Tall_Default", 1, -3);
+		Press(true);
+		Press(false);
+		WaitFor(() => events.Contains("JumpOverIsland"), 2);
+		Run(1);
+		Place("Obstacles/Ramps/Ramp_OnWater_Default", 0.5f, -3);
+		WaitFor(() => events.Contains("RampExit"), 2);
+		Press(true);
+		Press(false);
+		Run(0.2f);
+		Press(true);
+		Run(0.6f);
+		Press(false);
+		WaitFor(() => events.Contains("SpinAfterJumpOverRamp"), 3);
+		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, -3);
+		WaitFor(() => events.Contains("RideOnPlatforms"), 3);
+		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, 3);
+		WaitFor(() => events.Contains("RideUnderPlatfowmWhileTouchingWater"), 3);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.Equal(0, EngineHost.ErrorCount);
 	}
 }
