@@ -43,6 +43,7 @@ namespace Host
 		static void Frame(Printer printer)
 		{
 			EngineHost.Step(1, FrameTime);
+			Contacts.Step();
 			if (printer != null) printer.Report();
 		}
 

@@ -46,6 +46,8 @@ namespace Host
 			// Under the player, whose collision broadcasts (OnPlayerCollidedWithObstacle) shake it and vibrate.
 			Obj("CameraTarget", player.transform, Tags.Player_Camera_Target, typeof(CameraTargetController));
 			Obj("DiveTrail", root.transform, null, typeof(TrailRenderer), typeof(ParticleSystem), typeof(WoodyOnDiveTrailController));
+			// The spray the player leaves on the water; it hears OnPlayerJump.
+			Obj("WaterSpray", player.transform, null, typeof(SpriteRenderer), typeof(Animator), typeof(WaterSprayController));
 
 			GameManager game = managers.GetComponent<GameManager>();
 			game.player = player;
@@ -57,6 +59,12 @@ namespace Host
 			follow.followTarget = player;
 			follow.enabled = false;
 			camera.AddComponent<GamePlayCameraController>();
+			// The dive muffles the sound through the camera's low pass filter (OnActivateLowpassFilter).
+			camera.AddComponent<AudioLowPassFilter>();
+			LowPassFilterController lowPass = camera.AddComponent<LowPassFilterController>();
+			lowPass.targetCutoffFrequency = 800;
+			lowPass.targetLowpassResonanceQ = 3;
+			lowPass.animationTime = 0.5f;
 
 			GameObject jetFriend = Obj("JetFriend", null, Tags.JetFriend, typeof(SpriteRenderer), typeof(JetFriendController));
 			GameObject water = Obj("Water", null, Tags.Water, typeof(BoxCollider2D), typeof(WaterController), typeof(SpriteRenderer));

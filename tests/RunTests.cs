@@ -14,8 +14,6 @@ using Object = UnityEngine.Object;
 // A run (jobs 7-15): played through the game's own classes as the host joins them; contacts and triggers sent as physics would.
 public class RunTests
 {
-	static void Log(string s) { File.AppendAllText("/tmp/h6/log.txt", s + "\n"); }
-
 	static GameManager Game { get { return GameManager.Instance; } }
 	static PlayerController Player { get { return Game.player.GetComponent<PlayerController>(); } }
 	static TextMeshProUGUI Indicator { get { return Object.FindObjectOfType<ImageIndicatorController>().GetComponent<TextMeshProUGUI>(); } }
@@ -27,54 +25,11 @@ public class RunTests
 		TestGame.Boot(TestGame.TutorialPlayed);
 		if (home != null) home();
 		TestGame.Send(Tags.GUIManager, "OnPlayButtonClicked");
-		touching = inside = false;
 		if (countdown) Run(6.5f);
 	}
 
-	// Steps the game with the water met as the physics engine would meet the player's water collider: solid (the player
-	// rests on it, with collision messages) until that collider turns trigger for a dive, then a trigger pair.
-	static void Run(float seconds)
-	{
-		for (int i = 0, n = (int)Math.Round(seconds / Commands.FrameTime); i < n; i++)
-		{
-			EngineHost.Step(1, Commands.FrameTime);
-			// The player's animator controller takes its triggers with its transitions (there is no controller asset).
-			foreach (string trigger in new[] { "Jump", "StartRoll", "StopRoll", "Land", "HitLow" })
-				GameObject.FindWithTag(Tags.Player_Sprite).GetComponent<Animator>().ResetTrigger(trigger);
-			Water();
-		}
-	}
-
-	static bool touching, inside;
-
-	static void Water()
-	{
-		Collider2D water = GameObject.FindWithTag(Tags.Water).collider2D, mine = GameObject.FindWithTag(Tags.Player_WaterCollider).collider2D;
-		float depth = water.bounds.max.y - mine.bounds.min.y;
-		if (mine.isTrigger || inside)
-		{
-			if (depth > 0 || inside) Pair(water, mine, "OnTrigger" + (depth <= 0 ? "Exit" : inside ? "Stay" : "Enter") + "2D", w => w, m => m);
-			inside = depth > 0 && mine.isTrigger;
-			touching = false;
-		}
-		else if (depth > 0 || touching)
-		{
-			if (depth > 0)
-			{
-				Rigidbody2D body = Game.player.rigidbody2D;
-				body.transform.position += new Vector3(0, depth - 0.05f, 0);
-				if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
-			}
-			Pair(water, mine, "OnCollision" + (depth <= 0 ? "Exit" : touching ? "Stay" : "Enter") + "2D", w => new Collision2D(w), m => new Collision2D(m));
-			touching = depth > 0;
-		}
-	}
-
-	static void Pair(Collider2D water, Collider2D mine, string message, Func<Collider2D, object> toMine, Func<Collider2D, object> toWater)
-	{
-		mine.SendMessage(message, toMine(water), SendMessageOptions.DontRequireReceiver);
-		water.SendMessage(message, toWater(mine), SendMessageOptions.DontRequireReceiver);
-	}
+	// Frames as the host runs them (with the water's contacts, see Host.Contacts).
+	static void Run(float seconds) { TestGame.Wait(seconds); }
 
 	static void WaitFor(Func<bool> condition, float seconds)
 	{
@@ -93,18 +48,18 @@ public class RunTests
 
 		WaitFor(() => Indicator.text == "Go!", 5.1f);
 		Assert.True(Indicator.maxVisibleCharacters < 3);
-		TestGame.Wait(1.2f);
+		Run(1.2f);
 		Assert.Equal("", Indicator.text);
 		Assert.True(Game.RunClock);
 		Assert.False(Player.blockInput);
 		Assert.NotEmpty(Object.FindObjectsOfType<LevelChunkController>());
-		TestGame.Wait(1);
+		Run(1);
 		Assert.True(Game.RemainingTime < 15);
 
 		for (int run = 2; run <= 3; run++)
 		{
-			TestGame.Send(Tags.GUIManager, "OnPauseClicked");
-			TestGame.Send(Tags.GUIManager, "OnPauseScreenRestartButtonClicked");
+			Click("OnPauseClicked");
+			Click("OnPauseScreenRestartButtonClicked");
 		}
 		Assert.Single(AdColony.ShownAds);
 		Assert.Equal(0, AdColonyManager.Instance.RunCountsControl);
@@ -140,14 +95,17 @@ public class RunTests
 	public void GameOverShowsScoreKeepsTheBestAddsRunCoinsAndReportsTheScore()
 	{
 		Play();
+		LevelChunksManager.Instance.RemoveChunks();
 		Place("Collectibles/Coin_Basic");
 		Run(0.1f);
 		Assert.Equal(1, ScoreManager.Instance.totalCoinsCollected);
 		Game.RemainingTime = 0.5f;
-		Run(1);
-		Assert.Equal("Time's Up!", Indicator.text);
+		WaitFor(() => Indicator.text == "Time's Up!", 1);
 		Assert.Equal(0, Time.timeScale);
-		Run(3.5f);
+		Assert.True(Indicator.maxVisibleCharacters < 10);
+		Run(1);
+		Assert.True(Indicator.maxVisibleCharacters >= 10);
+		Run(2.5f);
 		GameOverCanvasController over = Object.FindObjectOfType<GameOverCanvasController>();
 		Assert.Equal("GameOver", TestGame.CurrentScreen());
 		Assert.True(over.IsVisible);
@@ -304,18 +262,16 @@ public class RunTests
 	public void TutorialOnTheFirstRunStepsByDistanceStartsTheClockAndHandsOverToNormalPlay()
 	{
 		TestGame.Boot();
-		touching = inside = false;
 		TestGame.Send(Tags.GUIManager, "OnPlayButtonClicked");
 		Assert.True(GameManager.IsOnTutorial);
 		Assert.Equal("", Indicator.text);
 		TextMeshProUGUI text = Object.FindObjectOfType<ExplanationTextController>().GetComponent<TextMeshProUGUI>();
 		Run(3.5f);
-		Assert.True(text.enabled);
 		Assert.StartsWith("<color=#DD4411>Tap</color> to jump", text.text);
 		Assert.True(text.transform.localPosition.x > 0);
 		Assert.False(Game.RunClock);
 		WaitFor(() => TutorialManager.Instance.TutorialState == TutorialStateEnum.DoubleJump, 20);
-		Assert.False(text.enabled);
+		Assert.Equal("", text.text);
 		WaitFor(() => TutorialManager.Instance.TutorialState == TutorialStateEnum.Time, 40);
 		Run(2.5f);
 		Assert.True(Game.RunClock);
@@ -368,6 +324,17 @@ public class RunTests
 		int points = int.Parse(trick.pointsText.text.TrimStart('+'));
 		Assert.True(points > 0 && points % 10 == 0);
 		Assert.True(ScoreManager.Instance.totalScore - before >= points);
+
+		// Spinning on into the water scores an underwater spin, its tier by distance.
+		Run(0.5f);
+		Press(true);
+		Press(false);
+		Run(0.2f);
+		Press(true);
+		WaitFor(() => Player.isUnderWater, 2);
+		Press(false);
+		WaitFor(() => !Object.FindObjectOfType<UnderWaterSpinningManeuver>().IsStarted(), 5);
+		Assert.Equal("Good Underwater Spinning", trick.descriptionText.text);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
@@ -481,7 +448,7 @@ public class RunTests
 		Run(0.6f);
 		Press(false);
 		WaitFor(() => events.Contains("SpinAfterJumpOverRamp"), 3);
-		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, -3);
+		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, -1.3f);
 		WaitFor(() => events.Contains("RideOnPlatforms"), 3);
 		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, 3);
 		WaitFor(() => events.Contains("RideUnderPlatfowmWhileTouchingWater"), 3);

@@ -12,7 +12,7 @@ public class ExplanationTextController : MonoBehaviour
 	void Awake()
 	{
 		_label = GetComponent<TextMeshProUGUI>();
-		_label.enabled = false;
+		_label.text = string.Empty;
 	}
 
 	public void ShowTutorialText(TutorialIndicatorData data)
@@ -22,11 +22,10 @@ public class ExplanationTextController : MonoBehaviour
 		transform.localPosition = position;
 
 		_label.text = data.richText;
-		_label.enabled = true;
 	}
 
 	public void HideTutorial()
 	{
-		_label.enabled = false;
+		_label.text = string.Empty;
 	}
 }

@@ -23,8 +23,6 @@ public class TutorialManager : MonoBehaviour {
 	
 	public void StartTutorial() {
 		enabled = true;
-		// A replay (from the settings) starts again from the first step.
-		TutorialState = TutorialStateEnum.Tap;
 		// A replay (from the settings) starts from the first step, on the instance that runs it.
 		_instance = this;
 		TutorialState = TutorialStateEnum.Tap;
