@@ -8,12 +8,17 @@ public class AnalyticsTests
 	[Fact]
 	public void PlayedRunReportsItsAnalytics()
 	{
-		TestGame.Boot();
-		TestGame.TutorialPlayed();
+		TestGame.Boot(TestGame.TutorialPlayed);
 		// The level-1 missions were done in earlier runs, so this run's game over raises the mission level.
 		foreach (MissionDescription m in MissionDefinitionByLevel.Define().Where(m => m.difficultLevel == 1)) PlayerPrefs.SetFloat(m.GetPrefsKey(), m.missionTargetValue);
 		TestGame.Send(Tags.GUIManager, "OnPlayButtonClicked");
 		TestGame.Wait(7);
+
+		// Jump, spin in the air while holding, land: one spin scored.
+		foreach (string command in new[] { "tap", "wait 0.2", "hold", "wait 0.9", "release", "wait 0.6" }) Host.Commands.Run(command, null);
+		Assert.Equal(1, PlayerPrefs.GetFloat("SELVEFEN_ANALYTICS_TOTAL_NUMBER_SPINS"));
+		float spinPoints = PlayerPrefs.GetFloat("SELVEFEN_ANALYTICS_TOTAL_SPIN_POINTS");
+		Assert.True(spinPoints > 0);
 
 		// The run goes on until the level lays a power-up; it is put in the player's reach and taken.
 		PowerUpBaseController powerUp = null;
@@ -34,7 +39,9 @@ public class AnalyticsTests
 		Assert.Equal("GameOver", TestGame.CurrentScreen());
 		Assert.Equal(1, PlayerPrefs.GetInt("SELVEFEN_ANALYTICS_TOTAL_NUMBER_RUNS"));
 		float points = PlayerPrefs.GetFloat("SELVEFEN_ANALYTICS_TOTAL_POINTS");
-		Assert.True(points > 0);
+		Assert.True(points >= spinPoints);
+		Assert.Contains("design game:spins:meanNumberSpinsInRun 1", GA.Events);
+		Assert.Contains("design game:spins:maxSpinsPoints " + spinPoints, GA.Events);
 		Assert.Contains("design game:powerUps:takenOnRun 1", GA.Events);
 		Assert.Contains("design game:powerUps:lostRate " + (1f / created).ToString(System.Globalization.CultureInfo.InvariantCulture), GA.Events);
 		Assert.Contains("design game:meanPointsScored:ByLv1 " + points, GA.Events);

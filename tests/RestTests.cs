@@ -86,6 +86,7 @@ public class RestTests : IDisposable
 	[Fact]
 	public void UnansweredOrRefusedRequestFails()
 	{
+		// The stand-in holds the next frame until a fresh request settles (15 s by default); the silent server never lets it.
 		WWW.FrameWaitSeconds = 0.5f;
 		Rest rest = new Rest(RESTManager.Instance);
 		float start = Time.realtimeSinceStartup;
