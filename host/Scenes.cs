@@ -77,21 +77,17 @@ namespace Host
 			background.GetComponent<BackgroundManager>().clouds = Obj("Clouds", background.transform, null, typeof(SpriteRenderer));
 			background.GetComponent<BackgroundManager>().waves = Obj("Waves", background.transform, null, typeof(SpriteRenderer));
 
-			foreach (GameObject top in new[] { managers, root, camera, jetFriend, water, background }) Fill(top);
-			// PlayerScoreController adds its maneuvers in Awake: its rollingManeuver field is empty in the scene.
-			UnityEngine.Object.DestroyImmediate(player.GetComponent<PlayerScoreController>().rollingManeuver.gameObject);
+			// The references to the GUI are set when the GUI scene is built; PlayerScoreController adds its maneuvers in Awake.
+			foreach (GameObject top in new[] { managers, root, camera, jetFriend, water, background }) Fill(top, "guiManager", "rollingManeuver");
 		}
 
 		static void Gui()
 		{
 			GameObject gui = Obj("GUIManager", null, Tags.GUIManager, typeof(Camera), typeof(GUIManager));
 			gui.camera.orthographic = true;
-			// The world's references to the GUI, which a scene file would hold across the two scenes (Fill gave them stand-ins).
-			UnityEngine.Object.DestroyImmediate(GameManager.Instance.guiManager);
+			// The world's references to the GUI, which a scene file would hold across the two scenes.
 			GameManager.Instance.guiManager = gui;
-			PlayerScoreController score = GameManager.Instance.player.GetComponent<PlayerScoreController>();
-			UnityEngine.Object.DestroyImmediate(score.guiManager.gameObject);
-			score.guiManager = gui.GetComponent<GUIManager>();
+			GameManager.Instance.player.GetComponent<PlayerScoreController>().guiManager = gui.GetComponent<GUIManager>();
 			GUIManager manager = gui.GetComponent<GUIManager>();
 			manager.player = GameManager.Instance != null ? GameManager.Instance.player : GameObject.FindGameObjectWithTag(Tags.Player_Controller);
 			manager.followCamera = UnityEngine.Object.FindObjectOfType<SmoothFollowCamera>();

@@ -46,7 +46,7 @@ public static class TestGame
 
 	public static void Wait(float seconds) { Commands.Wait(seconds); }
 
-	public static void Send(string tag, string message, string argument = null) { Commands.Send(tag, message, argument); Wait(0); EngineHost.Step(1, Commands.FrameTime); }
+	public static void Send(string tag, string message, string argument = null) { Commands.Send(tag, message, argument); Wait(Commands.FrameTime); }
 
 	public static string CurrentScreen() { return Printer.CurrentScreen(); }
 }
