@@ -31,6 +31,7 @@ namespace Host
 			New("url opened", EngineHost.OpenedUrls);
 			New("score reported", PlayGamesPlatform.ReportedScores.Select(s => s.board + " " + s.score));
 			New("achievement reported", PlayGamesPlatform.ReportedProgress.Select(s => s.achievement + " " + s.progress));
+			New("achievement incremented", PlayGamesPlatform.IncrementedAchievements.Select(s => s.achievement + " " + s.steps));
 			New("shown", PlayGamesPlatform.ShownUIs);
 			New("ad shown", AdColony.ShownAds);
 			if (AudioListener.volume != volume) Console.WriteLine("sound volume: " + (volume = AudioListener.volume));

@@ -17,6 +17,7 @@ namespace Host
 		{
 			EngineHost.LogMessage += (text, type) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
 			Printer printer = new Printer();
+			if (Environment.GetEnvironmentVariable("PHONE_MUSIC_PLAYING") == "1") Microsoft.Xna.Framework.Media.MediaPlayer.Play();
 			Game.Start();
 			foreach (string line in Lines(args))
 			{

@@ -106,9 +106,9 @@ namespace Host
 			CalendarCanvasController calendarCanvas = gui.GetComponentInChildren<CalendarCanvasController>();
 			calendarCanvas.playButton = Obj("PlayButton", calendarCanvas.transform, null, typeof(Image), typeof(Button)).GetComponent<Button>();
 			calendarCanvas.playButton.image = calendarCanvas.playButton.GetComponent<Image>();
-			GameObject calendar = Obj("CalendarAnimation", calendarCanvas.transform, null, typeof(Animator), typeof(CalendarAnimationController));
+			GameObject calendar = Obj("CalendarAnimation", calendarCanvas.transform, "CalendarAnimation", typeof(Animator), typeof(CalendarAnimationController));
 			calendar.GetComponent<CalendarAnimationController>().animator = calendar.GetComponent<Animator>();
-			GameObject gift = Obj("Gift", gui.GetComponentInChildren<CongratulationsCanvasController>().transform, null, typeof(Animator), typeof(CongratulationsAnimationController));
+			GameObject gift = Obj("Gift", gui.GetComponentInChildren<CongratulationsCanvasController>().transform, "Gift", typeof(Animator), typeof(CongratulationsAnimationController));
 			gift.GetComponent<CongratulationsAnimationController>().animator = gift.GetComponent<Animator>();
 			CameraParticlesController confetti = gui.AddComponent<CameraParticlesController>();
 			confetti.canvas = gui.GetComponentInChildren<CongratulationsCanvasController>().GetComponent<Canvas>();
@@ -139,6 +139,7 @@ namespace Host
 			UseConsumablesCanvasController consumables = gui.GetComponentInChildren<UseConsumablesCanvasController>();
 			Add<Animator>(consumables.continuePanel);
 			Add<HeartConsumableController>(consumables.continuePanel);
+			consumables.continuePanel.tag = "ContinueHeart";
 			Obj("Button", consumables.headstartPanel.transform, null, typeof(Button));
 			Obj("Button", consumables.doublescorePanel.transform, null, typeof(Button));
 		}

@@ -142,20 +142,24 @@ public class LevelTests : IDisposable
 		Run("key Alpha1");
 		At(0, 4);
 		Assert.Equal(0, Selected(editor));
+		Run("key Alpha3", "key Q");
+		At(3, 0);
 
 		Meta("Beach");
 		Run("click Save", "wait 1");
 		string file = Directory.GetFiles("LevelEditorData/LevelChunks", "level_chunk_Beach_{*}.xml").Single();
 		LevelChunkData chunk = LevelChunkLoader.LoadLevelChunk(File.ReadAllText(file));
 		Assert.Equal(2, chunk.difficultyLevel);
-		Assert.Equal(new[] { 0f, 0.5f, 1f }, chunk.gameElements.Cast<GameElementData>().Select(e => e.position.x).OrderBy(x => x));
-		Assert.All(chunk.gameElements.Cast<GameElementData>(), e => Assert.Equal("Prefabs/Gameplay/GameElements/Collectibles/Coin_Basic", e.prefabPath));
+		Assert.Equal(new[] { 0f, 0.5f, 1f, 3f }, chunk.gameElements.Cast<GameElementData>().Select(e => e.position.x).OrderBy(x => x));
+		Assert.Equal(3, chunk.gameElements.Cast<GameElementData>().Count(e => e.prefabPath == "Prefabs/Gameplay/GameElements/Collectibles/Coin_Basic"));
 
 		Run("click +", "click Play", "wait 6");
 		Assert.Equal("Home", TestGame.CurrentScreen());
 		LevelChunkController[] chunks = Chunks();
 		Assert.All(chunks, c => Assert.Equal("Beach", c.chunkName));
 		Assert.Equal(3, chunks[0].GetComponentsInChildren<BasicCoinController>().Length);
+		// The power-up that the pool put away as it was made stays in the chunk.
+		Assert.Single(chunks[0].GetComponentsInChildren<PowerUpBaseController>());
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 

@@ -135,6 +135,10 @@ public class RunTests
 		Assert.Equal("Game Over!", Indicator.text);
 		Run(3.5f);
 		Assert.Equal("GameOver", TestGame.CurrentScreen());
+
+		// Home shows the best score kept in this session.
+		Click("OnGameOverScreenHomeButtonClicked");
+		Assert.Equal(GameStorageManager.Instance.HighScore.Score.ToString(), Object.FindObjectOfType<HomeCanvasController>().scoreLabel.text);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 

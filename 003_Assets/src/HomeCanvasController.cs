@@ -63,6 +63,7 @@ public class HomeCanvasController : CanvasController
     void OnApplicationStartUp()
     {
         ShowScreen();
+        UpdateHighScoreLabels();
         // Checked twice because authentication may still be finishing at start-up.
         Invoke("UpdateGoogleSignInButtonVisibility", 0.2f);
         Invoke("UpdateGoogleSignInButtonVisibility", 2f);

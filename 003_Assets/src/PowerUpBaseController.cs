@@ -69,6 +69,7 @@ public class PowerUpBaseController : CollectibleBaseController
 
 	protected virtual void OnEnable()
 	{
+		CancelInvoke("OnPoolPowerUp");
 		durationControl = 0;
 		collected = false;
 		isActive = false;
