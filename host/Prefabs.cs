@@ -41,10 +41,14 @@ namespace Host
 			});
 			Prefab(Elements + "Obstacles/Isles/Island_Short_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g => Box(g, 3, 1, false));
 			Prefab(Elements + "Obstacles/Isles/Island_Tall_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g => Box(g, 3, 2.5f, false));
-			Prefab(Elements + "Obstacles/Platforms/Platform_OnWater_Default", Tags.Obstacle_Platform, Layers.Platforms_Default, g =>
+			// The sorting trigger is no surface to stand on: the solid top is a child on the platforms' layer.
+			Prefab(Elements + "Obstacles/Platforms/Platform_OnWater_Default", Tags.Obstacle_Platform, null, g =>
 			{
-				Box(g, 4, 0.4f, false);
+				Art(g, 4);
 				Box(g, 4, 2, true);
+				GameObject top = Obj("Top", g.transform, Tags.Obstacle_Platform, typeof(BoxCollider2D));
+				top.layer = LayerMask.NameToLayer(Layers.Platforms_Default);
+				((BoxCollider2D)top.collider2D).size = new Vector2(4, 0.4f);
 				g.AddComponent<PlatformSortingLayerController>();
 			});
 			Prefab(Elements + "Obstacles/Ramps/Ramp_OnWater_Default", Tags.Obstacle_Ramp, Layers.Platforms_Default, g =>

@@ -85,10 +85,11 @@ public class RunTests
 		Run(0.1f);
 	}
 
+	// A bomb in the player's path; the host's frames deliver the contact.
 	static void HitBomb()
 	{
-		Place("Obstacles/Bombs/Bomb_OnWater_Default", 1).SendMessage("OnCollisionEnter2D", new Collision2D(Game.playerDefaultCollider));
-		Run(0.1f);
+		Place("Obstacles/Bombs/Bomb_OnWater_Default", 0.5f);
+		Run(0.2f);
 	}
 
 	[Fact]
@@ -253,11 +254,17 @@ public class RunTests
 		Assert.True(Game.player.rigidbody2D.velocity.y >= 5);
 		WaitFor(() => Player.canJump, 3);
 
-		// An island hit tumbles the player; on the water it recovers.
-		Collider2D island = Place("Obstacles/Isles/Island_Tall_Default", 0, 10).collider2D;
-		GameObject.FindWithTag(Tags.Player_DefaultCollider).SendMessage("OnCollisionEnter2D", new Collision2D(island));
-		Assert.True(Player.isTumbling);
-		WaitFor(() => Player.isRecovering, 3);
+		// A jump onto a platform lands on it.
+		Press(true);
+		Press(false);
+		Run(0.3f);
+		Place("Obstacles/Platforms/Platform_OnWater_Default", 1.5f, -0.8f);
+		WaitFor(() => EventTracker.Instance.IsEventActivated("LandedOnPlatform"), 2);
+		Assert.True(Player.isOnPlatform);
+		WaitFor(() => Player.canJump && !Player.isOnPlatform, 3);
+
+		// An island in the path tumbles the player; on the water it recovers.
+		Tumble();
 		WaitFor(() => !Player.isRecovering && !Player.isTumbling, 3);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
@@ -384,12 +391,11 @@ public class RunTests
 	{
 		Play();
 		LevelChunksManager.Instance.RemoveChunks();
-		Collider2D me = Game.playerDefaultCollider;
 		float left = Game.RemainingTime;
-		Place("Obstacles/Bonus/BonusRing_Time", 1).SendMessage("OnTriggerEnter2D", me);
+		Place("Obstacles/Bonus/BonusRing_Time", 0.5f);
 		Run(0.3f);
 		Assert.InRange(Game.RemainingTime, left + 2.5f, left + 3);
-		Place("Obstacles/Bonus/BonusRing_Speed", 1).SendMessage("OnTriggerEnter2D", me);
+		Place("Obstacles/Bonus/BonusRing_Speed", 0.5f);
 		Run(0.3f);
 		Assert.True(Game.player.rigidbody2D.velocity.x > PlayerController.initialMinimunSpeed + 0.1f);
 
@@ -403,9 +409,8 @@ public class RunTests
 		// Boxes break on the player's default collider (the iron box measures it as the circle it is); wood pushes back.
 		foreach (string box in new[] { "Box_OnWater_Default", "IronBox_OnWater_Default" })
 		{
-			GameObject obstacle = Place("Obstacles/Boxes/" + box, 0.5f);
-			Run(0.2f);
-			obstacle.SendMessage("OnTriggerEnter2D", me);
+			GameObject obstacle = Place("Obstacles/Boxes/" + box, 1.5f, 0.3f);
+			Run(0.3f);
 			Assert.All(obstacle.GetComponentsInChildren<Collider2D>(), c => Assert.False(c.enabled));
 			Assert.Equal(0, obstacle.GetComponent<SpriteRenderer>().color.a);
 		}
@@ -418,10 +423,12 @@ public class RunTests
 		public void ReceiveEvent(string name, float value) { Add(name); }
 	}
 
-	static void Tumble()
+	// An island in the player's path, which it runs into and tumbles (on the water it recovers at once).
+	static GameObject Tumble()
 	{
-		Collider2D island = Place("Obstacles/Isles/Island_Tall_Default", 0, 10).collider2D;
-		GameObject.FindWithTag(Tags.Player_DefaultCollider).SendMessage("OnCollisionEnter2D", new Collision2D(island));
+		GameObject island = Place("Obstacles/Isles/Island_Tall_Default", 2);
+		WaitFor(() => Player.isRecovering, 1);
+		return island;
 	}
 
 	[Fact]
@@ -430,7 +437,7 @@ public class RunTests
 		// A run that ends just after a tumble: the next run's island jumps still count.
 		Play();
 		Run(3);
-		Tumble();
+		Tumble().SetActive(false);
 		Click("OnPauseClicked");
 		Click("OnPauseScreenRestartButtonClicked");
 		Run(6.5f);
@@ -452,7 +459,7 @@ public class RunTests
 		Run(0.6f);
 		Press(false);
 		WaitFor(() => events.Contains("SpinAfterJumpOverRamp"), 3);
-		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, -1.3f);
+		Place("Obstacles/Platforms/Platform_OnWater_Default", 1.5f, -0.6f);
 		WaitFor(() => events.Contains("RideOnPlatforms"), 3);
 		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, 3);
 		WaitFor(() => events.Contains("RideUnderPlatfowmWhileTouchingWater"), 3);

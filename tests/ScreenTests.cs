@@ -67,12 +67,12 @@ public class ScreenTests
 		Assert.True(GameStorageManager.Instance.Settings.VibrationEnabled);
 		Assert.Equal("https://gamestudio.example/privacypolicy.html", EngineHost.OpenedUrls.Single());
 
-		// The tutorial replays once the camera is up; a hit on an island then vibrates.
+		// The tutorial replays once the camera is up; running into an island then vibrates.
 		Do("send GUIManager OnTutorialButtonClicked", "event MainCamera CameraUpAnimationEnded", "wait 1");
 		Assert.Equal("Game", TestGame.CurrentScreen());
 		Assert.True(GameManager.IsOnTutorial && TutorialManager.Instance.isTutorialRunning);
-		GameObject island = new GameObject("Island") { tag = Tags.Obstacle_Island };
-		GameObject.FindGameObjectWithTag(Tags.Player_DefaultCollider).SendMessage("OnCollisionEnter2D", new Collision2D(island.AddComponent<BoxCollider2D>()));
+		Object.Instantiate(Resources.Load<GameObject>("Prefabs/Gameplay/GameElements/Obstacles/Isles/Island_Tall_Default"), GameManager.Instance.player.transform.position + new Vector3(2, 0, 0), Quaternion.identity);
+		Do("wait 1");
 		Assert.Equal(1, EngineHost.VibrateCount);
 	}
 
