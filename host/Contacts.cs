@@ -31,19 +31,14 @@ namespace Host
 			float depth = water.bounds.max.y - mine.bounds.min.y;
 			if (mine.isTrigger || inside)
 			{
-				if (depth > 0 || inside) Pair(water, mine, "OnTrigger" + (depth <= 0 ? "Exit" : inside ? "Stay" : "Enter") + "2D", c => c);
+				if (depth > 0 || inside) Meet(water, mine, true, depth <= 0 ? "Exit" : inside ? "Stay" : "Enter");
 				inside = depth > 0 && mine.isTrigger;
 				touching = false;
 			}
 			else if (depth > 0 || touching)
 			{
-				if (depth > 0)
-				{
-					Rigidbody2D body = mine.attachedRigidbody;
-					body.transform.position += new Vector3(0, depth - 0.05f, 0);
-					if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
-				}
-				Pair(water, mine, "OnCollision" + (depth <= 0 ? "Exit" : touching ? "Stay" : "Enter") + "2D", c => new Collision2D(c));
+				if (depth > 0) Lift(mine, depth);
+				Meet(water, mine, false, depth <= 0 ? "Exit" : touching ? "Stay" : "Enter");
 				touching = depth > 0;
 			}
 		}
@@ -52,8 +47,8 @@ namespace Host
 		// turns from solid to trigger); pairs set to be ignored do not meet. Physics does not step while time stands still.
 		static void Pieces()
 		{
-			GameObject player = GameObject.FindWithTag(Tags.Player_DefaultCollider);
-			Collider2D me = player != null ? player.collider2D : null;
+			GameObject holder = GameObject.FindWithTag(Tags.Player_DefaultCollider);
+			Collider2D me = holder != null ? holder.collider2D : null;
 			if (me != body) { body = me; meeting.Clear(); }
 			if (me == null || Time.timeScale == 0) return;
 			Dictionary<Collider2D, bool> now = new Dictionary<Collider2D, bool>();
@@ -75,10 +70,15 @@ namespace Host
 		// A solid piece holds up a player who falls onto it from above, as the water does.
 		static void HoldUp(Collider2D piece, Collider2D me)
 		{
-			Rigidbody2D rigidbody = me.attachedRigidbody;
-			if (rigidbody.velocity.y > 0 || me.bounds.center.y < piece.bounds.max.y) return;
-			rigidbody.transform.position += new Vector3(0, piece.bounds.max.y - me.bounds.min.y - 0.05f, 0);
-			rigidbody.velocity = new Vector2(rigidbody.velocity.x, 0);
+			if (me.attachedRigidbody.velocity.y <= 0 && me.bounds.center.y >= piece.bounds.max.y) Lift(me, piece.bounds.max.y - me.bounds.min.y);
+		}
+
+		// Pushes the player's body up out of a surface, leaving it just touching, and stops its fall.
+		static void Lift(Collider2D mine, float depth)
+		{
+			Rigidbody2D rigidbody = mine.attachedRigidbody;
+			rigidbody.transform.position += new Vector3(0, depth - 0.05f, 0);
+			if (rigidbody.velocity.y < 0) rigidbody.velocity = new Vector2(rigidbody.velocity.x, 0);
 		}
 
 		static void Meet(Collider2D other, Collider2D me, bool trigger, string phase)
