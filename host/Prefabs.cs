@@ -40,15 +40,20 @@ namespace Host
 				g.AddComponent<IronBoxController>();
 			});
 			Prefab(Elements + "Obstacles/Isles/Island_Short_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g => Box(g, 3, 1, false));
-			Prefab(Elements + "Obstacles/Isles/Island_Tall_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g => Box(g, 3, 2.5f, false));
-			// The sorting trigger is no surface to stand on: the solid top is a child on the platforms' layer.
+			// Laid at their PrefabOnWaterPosY: the island rises 0.5 above the water, its trees (the collider that
+			// PlayerController names island_default_trees, hit as a platform) 0.45 more on the middle of its top.
+			Prefab(Elements + "Obstacles/Isles/Island_Tall_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g =>
+			{
+				Box(g, 1.2f, 3.16f, false);
+				Part(g, "island_default_trees", 0.4f, 0.6f, 1.88f, Layers.Platforms_WoodenBox);
+			});
+			// The deck (its solid top, 1 to 1.25 above the water) passes over a player on the water; the sorting trigger
+			// spans from the water to the deck and is no surface to stand on.
 			Prefab(Elements + "Obstacles/Platforms/Platform_OnWater_Default", Tags.Obstacle_Platform, null, g =>
 			{
 				Art(g, 4);
-				Box(g, 4, 2, true);
-				GameObject top = Obj("Top", g.transform, Tags.Obstacle_Platform, typeof(BoxCollider2D));
-				top.layer = LayerMask.NameToLayer(Layers.Platforms_Default);
-				((BoxCollider2D)top.collider2D).size = new Vector2(4, 0.4f);
+				Box(g, 4, 1.25f, true, 0.815f);
+				Part(g, "Top", 4, 0.25f, 1.315f, Layers.Platforms_Default);
 				g.AddComponent<PlatformSortingLayerController>();
 			});
 			Prefab(Elements + "Obstacles/Ramps/Ramp_OnWater_Default", Tags.Obstacle_Ramp, Layers.Platforms_Default, g =>
@@ -107,12 +112,22 @@ namespace Host
 			return clip;
 		}
 
-		static void Box(GameObject go, float width, float height, bool trigger)
+		static void Box(GameObject go, float width, float height, bool trigger, float y = 0)
 		{
 			if (!trigger) Art(go, width);
 			BoxCollider2D box = (BoxCollider2D)go.AddComponent(typeof(BoxCollider2D));
 			box.size = new Vector2(width, height);
+			box.center = new Vector2(0, y);
 			box.isTrigger = trigger;
+		}
+
+		// A solid part of a piece, tagged as a platform and on the platforms' layer, its centre y above the piece's pivot.
+		static void Part(GameObject piece, string name, float width, float height, float y, string layer)
+		{
+			GameObject part = Obj(name, piece.transform, Tags.Obstacle_Platform, typeof(BoxCollider2D));
+			part.layer = LayerMask.NameToLayer(layer);
+			part.transform.localPosition = new Vector3(0, y, 0);
+			((BoxCollider2D)part.collider2D).size = new Vector2(width, height);
 		}
 
 		static void PowerUp<T>(string name, string tag, bool particles) where T : PowerUpBaseController

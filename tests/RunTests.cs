@@ -78,6 +78,12 @@ public class RunTests
 			?? pools.GetObjectOfPrefabType(Resources.Load<GameObject>(Elements + prefab), null, Vector3.zero);
 	}
 
+	// A piece laid on the water dx ahead of the player, at the height a chunk gives it (PrefabsSpecifics.PrefabOnWaterPosY).
+	static GameObject OnWater(string prefab, float dx)
+	{
+		return Place(prefab, dx, PrefabsSpecifics.PrefabOnWaterPosY(prefab) - Game.player.transform.position.y);
+	}
+
 	// What a button of the GUI does: its message broadcast from the GUI root, which the screens' own handlers also hear.
 	static void Click(string message)
 	{
@@ -256,9 +262,9 @@ public class RunTests
 
 		// A jump onto a platform lands on it.
 		Press(true);
+		OnWater("Obstacles/Platforms/Platform_OnWater_Default", 4.5f);
+		Run(0.6f);
 		Press(false);
-		Run(0.3f);
-		Place("Obstacles/Platforms/Platform_OnWater_Default", 1.5f, -0.8f);
 		WaitFor(() => EventTracker.Instance.IsEventActivated("LandedOnPlatform"), 2);
 		Assert.True(Player.isOnPlatform);
 		WaitFor(() => Player.canJump && !Player.isOnPlatform, 3);
@@ -426,7 +432,7 @@ public class RunTests
 	// An island in the player's path, which it runs into and tumbles (on the water it recovers at once).
 	static GameObject Tumble()
 	{
-		GameObject island = Place("Obstacles/Isles/Island_Tall_Default", 2);
+		GameObject island = OnWater("Obstacles/Isles/Island_Tall_Default", 2);
 		WaitFor(() => Player.isRecovering, 1);
 		return island;
 	}
@@ -445,12 +451,23 @@ public class RunTests
 		Events events = new Events();
 		EventTracker.Instance.AddObserver(events);
 
-		Place("Obstacles/Isles/Island_Tall_Default", 1, -3);
+		// The pieces where a chunk lays them: a held jump clears the island and lands on the platform's deck, the water
+		// carries the player under the deck, and a short jump at the ramp's speed runs into the island's trees.
+		OnWater("Obstacles/Isles/Island_Tall_Default", 2.5f);
 		Press(true);
+		Run(0.6f);
 		Press(false);
 		WaitFor(() => events.Contains("JumpOverIsland"), 2);
-		Run(1);
-		Place("Obstacles/Ramps/Ramp_OnWater_Default", 0.5f, -3);
+		WaitFor(() => Player.canJump, 2);
+		Press(true);
+		OnWater("Obstacles/Platforms/Platform_OnWater_Default", 4.5f);
+		Run(0.6f);
+		Press(false);
+		WaitFor(() => events.Contains("RideOnPlatforms"), 3);
+		WaitFor(() => Player.canJump && !Player.isOnPlatform, 3);
+		OnWater("Obstacles/Platforms/Platform_OnWater_Default", 2.5f);
+		WaitFor(() => events.Contains("RideUnderPlatfowmWhileTouchingWater"), 3);
+		OnWater("Obstacles/Ramps/Ramp_OnWater_Default", 0.5f);
 		WaitFor(() => events.Contains("RampExit"), 2);
 		Press(true);
 		Press(false);
@@ -459,10 +476,11 @@ public class RunTests
 		Run(0.6f);
 		Press(false);
 		WaitFor(() => events.Contains("SpinAfterJumpOverRamp"), 3);
-		Place("Obstacles/Platforms/Platform_OnWater_Default", 1.5f, -0.6f);
-		WaitFor(() => events.Contains("RideOnPlatforms"), 3);
-		Place("Obstacles/Platforms/Platform_OnWater_Default", 0.5f, 3);
-		WaitFor(() => events.Contains("RideUnderPlatfowmWhileTouchingWater"), 3);
+		WaitFor(() => Player.canJump, 2);
+		OnWater("Obstacles/Isles/Island_Tall_Default", 2.3f);
+		Press(true);
+		Press(false);
+		WaitFor(() => events.Contains("HitTree"), 1);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}
