@@ -40,8 +40,10 @@ namespace Host
 				g.AddComponent<IronBoxController>();
 			});
 			Prefab(Elements + "Obstacles/Isles/Island_Short_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g => Box(g, 3, 1, false));
-			// Laid at their PrefabOnWaterPosY: the island rises 0.5 above the water, its trees (the collider that
-			// PlayerController names island_default_trees, hit as a platform) 0.45 more on the middle of its top.
+			// Laid at their PrefabOnWaterPosY: the island rises 0.5 above the water; its trees, 0.6 higher on the middle of its
+			// top, are the collider that PlayerController names island_default_trees and hits as a platform. They are on the
+			// wooden boxes' layer, which the player's checks take and the stunt trackers' rays do not: over the trees the
+			// trackers still see the island, and a jump over them is no ride on a platform.
 			Prefab(Elements + "Obstacles/Isles/Island_Tall_Default", Tags.Obstacle_Island, Layers.Platforms_Default, g =>
 			{
 				Box(g, 1.2f, 3.16f, false);
@@ -121,7 +123,7 @@ namespace Host
 			box.isTrigger = trigger;
 		}
 
-		// A solid part of a piece, tagged as a platform and on the platforms' layer, its centre y above the piece's pivot.
+		// A solid part of a piece, tagged as a platform and on the given layer, its centre y above the piece's pivot.
 		static void Part(GameObject piece, string name, float width, float height, float y, string layer)
 		{
 			GameObject part = Obj(name, piece.transform, Tags.Obstacle_Platform, typeof(BoxCollider2D));
