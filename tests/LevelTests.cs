@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -152,6 +153,9 @@ public class LevelTests : IDisposable
 		Assert.Equal(2, chunk.difficultyLevel);
 		Assert.Equal(new[] { 0f, 0.5f, 1f, 3f }, chunk.gameElements.Cast<GameElementData>().Select(e => e.position.x).OrderBy(x => x));
 		Assert.Equal(3, chunk.gameElements.Cast<GameElementData>().Count(e => e.prefabPath == "Prefabs/Gameplay/GameElements/Collectibles/Coin_Basic"));
+		// XML leaves the attributes' order free: Layer before prefabPath reads the same pieces.
+		LevelChunkData swapped = LevelChunkLoader.LoadLevelChunk(Regex.Replace(File.ReadAllText(file), "(prefabPath=\"[^\"]*\") (Layer=\"1\")", "$2 $1"));
+		Assert.Equal(chunk.gameElements.Cast<GameElementData>().Select(e => e.prefabPath), swapped.gameElements.Cast<GameElementData>().Select(e => e.prefabPath));
 
 		Run("click +", "click Play", "wait 6");
 		Assert.Equal("Home", TestGame.CurrentScreen());

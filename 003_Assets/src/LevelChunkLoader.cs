@@ -85,10 +85,7 @@ public class LevelChunkLoader
                 // A missing Layer attribute gives null, which Convert turns into 0.
                 gameElementData.layer = Convert.ToInt32( reader.GetAttribute("Layer") );
                 
-                // Moving to the next attribute relies on the prefab path being the attribute right
-                // after Layer.
-                reader.MoveToNextAttribute();
-                gameElementData.prefabPath = reader.Value;
+                gameElementData.prefabPath = reader.GetAttribute("prefabPath");
                 
                 // Position, Rotation and Scale are each read as three positional attributes x, y,
                 // z, and must appear in that order inside the element.
