@@ -217,5 +217,11 @@ public class LevelTests : IDisposable
 		Meta("Layered");
 		Run("click Save", "wait 1", "click Open");
 		Assert.Equal(new[] { 2, 2 }, new[] { "Layer 1", "Layer 2" }.Select(n => GameObject.Find(n).transform.childCount));
+
+		// A hidden layer can still be picked, and opening a chunk resets the layers while the first is hidden.
+		Run("click Eye", "click Layer 1/Select", "click Open");
+		Assert.Equal(2, editor.Layers.Count);
+		Assert.Equal("Layer 1", editor.EditorObjects.name);
+		Assert.Equal(2, editor.EditorObjects.transform.childCount);
 	}
 }

@@ -48,7 +48,7 @@ public class LevelEditorManager : MonoBehaviour
     public ArrayList thumbnailPlaylist;
     [HideInInspector]
     public ArrayList Layers;
-    private ArrayList LayersGameObjects;
+    internal ArrayList LayersGameObjects;
 
     [HideInInspector]
     public bool IsGridEnabled;
@@ -365,7 +365,7 @@ public class LevelEditorManager : MonoBehaviour
                 gameObjectToRemove = gameObject;
 
         LayersGameObjects.Remove(gameObjectToRemove);
-        // Inactive, so that Find does not hand it out to an opened chunk's pieces before it goes at the end of the frame.
+        // Inactive, so that no lookup of the scene's active layers hands it out before it goes at the end of the frame.
         gameObjectToRemove.SetActive(false);
         Destroy(gameObjectToRemove);
 
@@ -386,7 +386,8 @@ public class LevelEditorManager : MonoBehaviour
             layer.Selected = false;
 
         layertoSelect.Selected = true;
-        EditorObjects = GameObject.Find(layertoSelect.Name);
+        // From the list, not by Find, which skips a hidden (inactive) layer.
+        EditorObjects = LayersGameObjects[Layers.IndexOf(layertoSelect)] as GameObject;
     }
 
     public void HideLayer(Layer layer)

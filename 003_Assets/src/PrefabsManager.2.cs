@@ -311,7 +311,11 @@ public class PrefabsManager : MonoBehaviour
     public GameObject AddInSceneFromGameElementData(GameElementData gameElementData)
     {
         int layer = gameElementData.layer;
-        GameObject goToAdd = GameObject.Find("Layer " + layer);
+        // From the editor's list, not by Find, which skips a hidden (inactive) layer.
+        GameObject goToAdd = null;
+        foreach (GameObject layerObject in levelEditorManager.LayersGameObjects)
+            if (layerObject.name == "Layer " + layer)
+                goToAdd = layerObject;
         if (!goToAdd)
             goToAdd = levelEditorManager.CreateLayer();
 
