@@ -154,8 +154,10 @@ public class PrefabsManager : MonoBehaviour
 
         if (staffAddition)
         {
-            foreach (Transform transform in levelEditorManager.EditorObjects.transform)
+            // Backwards, as in DeselectAll: each selection takes the piece out of the layer.
+            for (int i = levelEditorManager.EditorObjects.transform.childCount - 1; i >= 0; i--)
             {
+                Transform transform = levelEditorManager.EditorObjects.transform.GetChild(i);
                 string gameObjectName = transform.gameObject.name.Replace("(Clone)", string.Empty);
                 if (gameObjectName.Equals(name))
                     SelectPrefab(transform.gameObject, true);
