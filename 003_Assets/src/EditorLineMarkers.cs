@@ -11,7 +11,19 @@ public class EditorLineMarkers : MonoBehaviour {
     private const float doubleJumpMark = 2.913579f;
     private const float diveMark = -2.691637f;
 
+    private Material lineMaterial;
+
     void OnPostRender() {
+
+        // GL draws with the material pass set last, so the lines set their own vertex-colour pass.
+        if (!lineMaterial)
+            lineMaterial = new Material("Shader \"Lines/Colored Blended\" {SubShader { Pass { " +
+                "   Blend SrcAlpha OneMinusSrcAlpha " +
+                "   ZWrite Off Cull Off Fog { Mode Off } " +
+                "   BindChannels {" +
+                "      Bind \"vertex\", vertex Bind \"color\", color }" +
+                "} } }");
+        lineMaterial.SetPass(0);
 
         GL.Begin( GL.LINES );
         GL.Color (Color.blue);

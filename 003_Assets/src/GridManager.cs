@@ -11,10 +11,22 @@ public class GridManager : MonoBehaviour
 	public float offsetY = 0f;
 	public Color gridColor = new Color(1f, 1f, 1f, 0.2f);
 
+	private Material lineMaterial;
+
 	void OnPostRender()
 	{
 		Vector3 min = Camera.main.ViewportToWorldPoint(Vector3.zero);
 		Vector3 max = Camera.main.ViewportToWorldPoint(Vector3.one);
+
+		// GL draws with the material pass set last, so the grid sets its own blended vertex-colour pass.
+		if (!lineMaterial)
+			lineMaterial = new Material("Shader \"Lines/Colored Blended\" {SubShader { Pass { " +
+				"   Blend SrcAlpha OneMinusSrcAlpha " +
+				"   ZWrite Off Cull Off Fog { Mode Off } " +
+				"   BindChannels {" +
+				"      Bind \"vertex\", vertex Bind \"color\", color }" +
+				"} } }");
+		lineMaterial.SetPass(0);
 
 		GL.Begin(GL.LINES);
 		GL.Color(gridColor);
