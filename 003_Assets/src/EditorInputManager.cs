@@ -68,7 +68,7 @@ public class EditorInputManager : MonoBehaviour
                 RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
                 // Only direct children of EditorObjects count as placed pieces. Any other collider
                 // under the cursor clears the selection.
-                if (hit.collider != null && hit.collider.gameObject.transform.parent.gameObject == this.levelEditorManager.EditorObjects)
+                if (hit.collider != null && hit.collider.gameObject.transform.parent == this.levelEditorManager.EditorObjects.transform)
                 {
                     this.prefabsManager.SelectPrefab(hit.collider.gameObject, flag);
                 }
@@ -243,7 +243,7 @@ public class EditorInputManager : MonoBehaviour
                 bool isMultiSelect = Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl);
                 bool selectOnlyVisible = Input.GetKey(KeyCode.LeftShift);
                 RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-                if (hit.collider != null && hit.collider.gameObject.transform.parent.gameObject == this.levelEditorManager.EditorObjects)
+                if (hit.collider != null && hit.collider.gameObject.transform.parent == this.levelEditorManager.EditorObjects.transform)
                 {
                     // Unity adds "(Clone)" to instantiated objects, so it is removed to match by
                     // the base prefab name.
