@@ -194,9 +194,10 @@ public class EditorInputManager : MonoBehaviour
                 Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, -10f);
             }
 
-            if (Input.GetAxis("Mouse ScrollWheel") != 0f)
+            if (Input.GetAxis("Mouse ScrollWheel") != 0f && Camera.main.orthographicSize > Input.GetAxis("Mouse ScrollWheel"))
             {
-                // Scrolling up makes the orthographic size smaller, which zooms in.
+                // Scrolling up makes the orthographic size smaller, which zooms in; a step that
+                // would take it to zero or below is not taken.
                 Camera.main.orthographicSize -= Input.GetAxis("Mouse ScrollWheel");
             }
 
