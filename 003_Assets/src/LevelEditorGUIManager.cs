@@ -593,10 +593,10 @@ public class LevelEditorGUIManager : MonoBehaviour {
 		resWidth = GUILayout.TextField(resWidth, 4);
 		resHeight = GUILayout.TextField(resHeight, 4);
 		
-		if (GUILayout.Button("Select")) {
-			// Convert.ToInt32 throws on text that is not a number. Empty text reaches that call
-			// too, since neither field is checked before conversion.
-			LevelEditorGlobals.PlayResolution = new Vector2(Convert.ToInt32(resWidth), Convert.ToInt32(resHeight));
+		int width, height;
+		if (GUILayout.Button("Select") && int.TryParse(resWidth, out width) && int.TryParse(resHeight, out height)) {
+			// Text that is not a number, or empty, leaves the play resolution as it was.
+			LevelEditorGlobals.PlayResolution = new Vector2(width, height);
 		}
 		
 		GUILayout.EndHorizontal();
