@@ -218,10 +218,12 @@ public class LevelTests : IDisposable
 		Run("click Save", "wait 1", "click Open");
 		Assert.Equal(new[] { 2, 2 }, new[] { "Layer 1", "Layer 2" }.Select(n => GameObject.Find(n).transform.childCount));
 
-		// A hidden layer can still be picked, and opening a chunk resets the layers while the first is hidden.
+		// A hidden layer can still be picked, and opening a chunk resets the layers while the first is hidden; its pieces are saved.
 		Run("click Eye", "click Layer 1/Select", "click Open");
 		Assert.Equal(2, editor.Layers.Count);
 		Assert.Equal("Layer 1", editor.EditorObjects.name);
 		Assert.Equal(2, editor.EditorObjects.transform.childCount);
+		Run("click Save", "wait 1");
+		Assert.Equal(4, LevelChunkLoader.LoadLevelChunk(File.ReadAllText(Directory.GetFiles("LevelEditorData/LevelChunks", "*.xml").Single())).gameElements.Count);
 	}
 }

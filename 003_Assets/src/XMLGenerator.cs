@@ -71,9 +71,10 @@ public static class XMLGenerator
 		LevelElement.AppendChild (ObjectsElement);
 
 
-		GameObject[] allLayers = GameObject.FindGameObjectsWithTag (Tags.Layer);
-		// Layer numbers count from 1 in the order FindGameObjectsWithTag returns the layers, so
-		// the number is a position in that array and not a stored property of the layer.
+		// The editor's own list, so that a hidden (inactive) layer is saved too.
+		GameObject[] allLayers = (GameObject[])LevelEditorManager.Instance.LayersGameObjects.ToArray (typeof(GameObject));
+		// Layer numbers count from 1 in the order of the editor's layer list, so the number is a
+		// position in that array and not a stored property of the layer.
 		int currentLayerNumber = 1;
 		foreach (GameObject g in allLayers) {
 			for (int x=0; x<g.transform.childCount; x++) {
