@@ -355,6 +355,51 @@ public class RunTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	// A double jump held into a spin; the spin scores from 2.5 units on, so the trick text shows (at the head start's
+	// speed within half a second).
+	static void Spin()
+	{
+		Press(true);
+		Press(false);
+		Run(0.2f);
+		Press(true);
+	}
+
+	[Fact]
+	public void TrickTextShowsTheNextTrickSoonAfterAHideAndAfterACancel()
+	{
+		Play(false, () => GameStoreManager.AddConsumable(GameStoreManager.StoreItemType.HeadStartConsumable));
+		Object.FindObjectOfType<UseConsumablesCanvasController>().OnHeadStartClicked();
+		Run(6.5f);
+		LevelChunksManager.Instance.RemoveChunks();
+		TextMeshProUGUI trick = Object.FindObjectOfType<ManeuverText>().descriptionText;
+		RollingManeuver rolling = Object.FindObjectOfType<RollingManeuver>();
+
+		// The landing hides the text after a second; a spin within that second keeps it shown.
+		Spin();
+		Run(0.3f);
+		Press(false);
+		WaitFor(() => !rolling.IsStarted(), 3);
+		Spin();
+		Run(1.3f);
+		Assert.True(rolling.IsStarted());
+		Assert.Equal(1, trick.color.a);
+		Press(false);
+
+		// A spin cut short by an island turns the text red and hides it; the next spin shows again.
+		WaitFor(() => Player.canJump && trick.color.a == 0, 5);
+		Spin();
+		WaitFor(() => trick.color.a == 1, 2);
+		Place("Obstacles/Isles/Island_Tall_Default", 0.5f);
+		WaitFor(() => Player.isTumbling || Player.isRecovering, 1);
+		Press(false);
+		WaitFor(() => Player.canJump && trick.color.a == 0, 3);
+		Spin();
+		WaitFor(() => rolling.IsStarted() && trick.color.a == 1, 2);
+		Press(false);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	[Fact]
 	public void CoinsAndPowerUpsMagnetDoubleCoinsFrozenClockAndExpiry()
 	{

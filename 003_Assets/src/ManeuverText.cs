@@ -29,9 +29,8 @@ public class ManeuverText : MonoBehaviour {
 		
 		// Only the first trick fades in; later calls just replace the text while it stays visible.
 		if (!isVisible) {
-			// StopCoroutine by name does not stop coroutines started from an IEnumerator, so an
-			// earlier fade can keep running.
-			StopCoroutine("UpdateTricksTextColor");
+			// Stops any earlier fade, such as a pending hide, so it cannot fade the new text out.
+			StopAllCoroutines();
 			StartCoroutine(UpdateTricksTextColor(hiddenColor, shownColor, 0.25f, 0f));
 			
 			isVisible = true;
@@ -40,7 +39,7 @@ public class ManeuverText : MonoBehaviour {
 	
 	public void HideTricksText() {
 		if (isVisible) {
-			StopCoroutine("UpdateTricksTextColor");
+			StopAllCoroutines();
 			StartCoroutine(UpdateTricksTextColor(shownColor, hiddenColor, 0.25f, 1f));
 			
 			isVisible = false;
@@ -49,11 +48,13 @@ public class ManeuverText : MonoBehaviour {
 	
 	public void CancelTricksText() {
 		if (isVisible) {
-			StopCoroutine("UpdateTricksTextColor");
+			StopAllCoroutines();
 			// Both fades start at once; the red one finishes before the hide fade begins after 0.5
-			// s. isVisible stays true, so a later Show skips the fade-in.
+			// s. The text ends hidden, so a later Show fades it in again.
 			StartCoroutine(UpdateTricksTextColor(shownColor, cancelledColor, 0.15f, 0f));
 			StartCoroutine(UpdateTricksTextColor(shownColor, hiddenColor, 0.15f, 0.5f));
+			
+			isVisible = false;
 		}
 	}
 			
