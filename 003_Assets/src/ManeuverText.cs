@@ -59,12 +59,11 @@ public class ManeuverText : MonoBehaviour {
 	}
 			
 	protected virtual IEnumerator UpdateTricksTextColor(Color from, Color to, float time, float delay = 0f) {
-		float startTime = Time.time;
+		// The fade starts once the delay is over, so it lasts the whole time.
+		float startTime = Time.time + delay;
 		float step;
 		Color targetColor = from;
 		
-		// startTime is read before the delay, so step already includes it and the fade is shorter
-		// than time.
 		yield return new WaitForSeconds(delay);
 		
 		// Loops until Lerp clamps at 1 and returns exactly to.
