@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Assets.Storage;
 using GameStore;
 using GooglePlayGames;
@@ -434,6 +435,11 @@ public class RunTests
 		Assert.Equal("", PowerUpsManager.Instance.GetCurrentActivePowerUpTag());
 		Assert.True(Game.RunClock);
 		Assert.True(Game.RemainingTime < left);
+
+		// The replaced and the expired power-ups are back in their pools once each, also after their pooling delay.
+		Run(2.5f);
+		var pools = (Dictionary<string, GameElementPool>)typeof(GameElementsPoolManager).GetField("gameElementPools", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameElementsPoolManager.Instance);
+		Assert.All(pools.Values, pool => Assert.Equal(pool.objectArray.Count, pool.objectArray.ToArray().Distinct().Count()));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 

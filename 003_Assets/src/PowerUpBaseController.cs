@@ -114,7 +114,9 @@ public class PowerUpBaseController : CollectibleBaseController
 	{
 		followScript.target = null;
 		
-		GameElementsPoolManager.Instance.PoolObject(gameObject, true);
+		// A disabled power-up is already in its pool (the pool disables what it takes back).
+		if(gameObject.activeSelf)
+			GameElementsPoolManager.Instance.PoolObject(gameObject, true);
 	}
 
 	protected override void OnCollected(CollectibleTargetController other)
