@@ -198,6 +198,7 @@ public class HUDManager : MonoBehaviour {
     /// Método que reativa HUD quando restart/continue
     /// </summary>
     public void ShowHud() {
+        timerLabel.transform.parent.gameObject.SetActive(true);
         // button pause
         pauseSpriteButton.gameObject.SetActive(true);
         // gui points on map
@@ -307,11 +308,13 @@ public class HUDManager : MonoBehaviour {
 
     public void RemoveFrozen() {
         float offset = 0.9f;
+        // Kept aside, so an overlay made by CallFrozenHud meanwhile is not the one destroyed.
+        GameObject leaving = frozen;
 
         LeanTween.move(frozen, new Vector2(frozen.transform.position.x, frozen.transform.position.y + offset) , 1)
             .setEase(LeanTweenType.easeOutExpo)
             .setOnComplete(() => {
-                Destroy(frozen);
+                Destroy(leaving);
             });
 
         // The flag is cleared at once, before the exit tween finishes, so a new CallFrozenHud can
@@ -352,7 +355,9 @@ public class HUDManager : MonoBehaviour {
 
     public void RemovePowerUpHud() {
         Debug.Log("RemovePowerUpHud");
-        // some times this call happens twice and trigger two oncomplete
+        // some times this call happens twice: a clock already sliding out keeps its one tween and oncomplete
+        if (removeHUDanim != null && LeanTween.isTweening(removeHUDanim.uniqueId))
+            return;
         removeHUDanim = LeanTween.move(powerup, new Vector3(powerUpClockPosition.x, powerUpClockPosition.y + 1f, powerUpClockPosition.z), 1f)
             .setUseEstimatedTime(true)
             .setEase(LeanTweenType.easeInCubic)
