@@ -203,10 +203,11 @@ public class GameStoreScreen : MonoBehaviour
         defaultHomeSpriteButtonLocalScale = homeSpriteButton.transform.localScale;
         homeSpriteButton.blockInput = true;
         LeanTween.move(homeSpriteButton.gameObject, guiCameraGameObject.camera.ViewportToWorldPoint(new Vector3(homeButtonX, finalY, 1f)), 1f).setEase(LeanTweenType.easeOutElastic);
-        // Clicks are ignored while a notification is up, so a message box can't be bypassed.
+        // Clicks are ignored while a notification is up, so a message box can't be bypassed, and
+        // once the exit has started, so it runs once.
         homeSpriteButton.onClickedHandler += () =>
             {
-                if (!NotificationsManager.IsShown)
+                if (!NotificationsManager.IsShown && !homeButtonPressed)
                     HomeButtonPressed(); 
             };
 
