@@ -45,8 +45,8 @@ public class CollectiblesManager : MonoBehaviour {
 		if(GameManager.IsOnTutorial)  
 			return;
 
-		// The margin is zero, so both buttons are created at the same spot and overlap when both
-		// consumables are owned.
+		// The margin is zero unless the 2x score button is shown; then the head start button goes
+		// one button width to its right, so the two do not overlap.
 		float margin = 0;
 
 		int numKitsKhx = GameStorageManager.Instance.GetTotalItemCount(GameStoreManager.StoreItemType.PointsMultiplierConsumable);
@@ -59,6 +59,7 @@ public class CollectiblesManager : MonoBehaviour {
 			button2xScore = SelveFenUtils.InstantiatePrefab (consumableButton,
 		                                               guiCamera.camera.ViewportToWorldPoint(new Vector3(0.16f, 0.31f,10)),
 		                                               guiCamera.transform);
+			margin = button2xScore.GetComponentInChildren<Renderer>().bounds.size.x;
 		}
 
 		if(numSurfBoard > 0)
