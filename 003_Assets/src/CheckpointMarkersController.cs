@@ -69,8 +69,8 @@ public class CheckpointMarkersController : MonoBehaviour
 			
 			// Moves inward by the same 0.6 that Reset pushed outward, so the tween ends at the
 			// stored rest position.
-			LeanTween.moveLocal(topMarker.gameObject, topMarker.transform.localPosition - (Vector3.up * 0.6f), 0.2f);
-			LeanTween.moveLocal(bottomMarker.gameObject, bottomMarker.transform.localPosition + (Vector3.up * 0.6f), 0.2f);
+			_currentTweens.Add(LeanTween.moveLocal(topMarker.gameObject, topMarker.transform.localPosition - (Vector3.up * 0.6f), 0.2f));
+			_currentTweens.Add(LeanTween.moveLocal(bottomMarker.gameObject, bottomMarker.transform.localPosition + (Vector3.up * 0.6f), 0.2f));
 		}
 	}
 
@@ -84,8 +84,8 @@ public class CheckpointMarkersController : MonoBehaviour
 		secondsColorAnimator.AnimateColor(highlightColor, 0.3f);
 		
 		// Reverses the visible slide: top goes back up and bottom down by 0.6 over 0.2 seconds.
-		LeanTween.moveLocal(topMarker.gameObject, topMarker.transform.localPosition + (Vector3.up * 0.6f), 0.2f);
-		LeanTween.moveLocal(bottomMarker.gameObject, bottomMarker.transform.localPosition - (Vector3.up * 0.6f), 0.2f);
+		_currentTweens.Add(LeanTween.moveLocal(topMarker.gameObject, topMarker.transform.localPosition + (Vector3.up * 0.6f), 0.2f));
+		_currentTweens.Add(LeanTween.moveLocal(bottomMarker.gameObject, bottomMarker.transform.localPosition - (Vector3.up * 0.6f), 0.2f));
 	}
 
 	private void Reset ()
