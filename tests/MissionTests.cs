@@ -54,6 +54,26 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void LaterLevelsMissionWithAnEarlierLevelsEventAndTargetStartsUnfinished()
+	{
+		// Level 3's checkpoint mission and two of level 7's missions are done; level 8 has a checkpoint mission of the same event and target.
+		TestGame.Boot(() =>
+		{
+			TestGame.TutorialPlayed();
+			Coins(2500);
+			PlayerPrefs.SetInt("PlayerMissionLevelKey", 7);
+			foreach (string key in new[] { "RideThroughCheckpoint_12", "LegendaryUnderwaterYoyoSpinning_2", "PointsScored_14000" }) PlayerPrefs.SetInt(key + "_Notification", 1);
+			PlayerPrefs.Save();
+		});
+		TestGame.Send(Tags.GUIManager, "OnMissionsButtonClicked");
+		TestGame.Send(Tags.MainCamera, "CameraDownAnimationEnded");
+		TestGame.Wait(0.5f);
+		Click("SkipMission3");
+		Assert.Equal(8, MissionManager.Instance.Level);
+		Assert.False(MissionManager.GetRunnerMission(2).IsFinished);
+	}
+
+	[Fact]
 	public void CompletedMissionsShowOneByOneBeforeGameOver()
 	{
 		TestGame.Boot(TestGame.TutorialPlayed);

@@ -130,7 +130,8 @@ public class MissionManager : MonoBehaviour, IEventObserver
 		PlayerPrefs.SetInt(PlayerMissionLevelKey, Level);
 		SelveFenAnalytics.Instance.OnMissionLevelUp(Level);
 
-		// Stored progress for the new level's missions is reset to 0 before they are built.
+		// Stored progress for the new level's missions is reset to 0, and their completion cleared,
+		// before they are built.
 		LoadMissionsFrom(Level).EraseData();
 
 		InitializeMissions();
@@ -192,5 +193,6 @@ public static class MissionManagerExtensions
 	public static void EraseData(this MissionDescription missionDescription)
 	{
 		PlayerPrefs.SetFloat(missionDescription.GetPrefsKey(), 0);
+		PlayerPrefs.DeleteKey(missionDescription.GetPrefsKey() + "_Notification");
 	}
 }
