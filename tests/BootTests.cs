@@ -71,4 +71,16 @@ public class BootTests
 		Assert.True(UnityEngine.Object.FindObjectOfType<HomeCanvasController>().IsVisible);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+
+	[Fact]
+	public void LaunchWithinADayKeepsTheDateTheNextDayIsCountedFrom()
+	{
+		string lastDate = DateTime.Now.AddHours(-12).ToBinary().ToString();
+		TestGame.Boot(() =>
+		{
+			PlayerPrefs.SetString("lastDatePlayerStr", lastDate);
+			PlayerPrefs.Save();
+		});
+		Assert.Equal(lastDate, PlayerPrefs.GetString("lastDatePlayerStr"));
+	}
 }

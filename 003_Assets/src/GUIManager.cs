@@ -827,9 +827,8 @@ public class GUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns whole days since the stored last-play time and always overwrites that stored time
-    /// with now, so a second call in the same session returns 0. On first launch the default is
-    /// now, giving 0 days.
+    /// Returns whole days since the stored last-play time, which only SaveLastPlayedDate moves to
+    /// now. On first launch the default is now, giving 0 days, and it is stored.
     /// </summary>
     int GetAbsentDays()
     {
@@ -837,9 +836,9 @@ public class GUIManager : MonoBehaviour
 
         string lastDatePlayerStrDefault = DateTime.Now.ToBinary().ToString();
         long lastDatePlayerLng = Convert.ToInt64(PlayerPrefs.GetString("lastDatePlayerStr", lastDatePlayerStrDefault));
-        // The stored value is replaced before the span is computed; later calls in the session
-        // measure from this moment, not from the previous session.
-        PlayerPrefs.SetString("lastDatePlayerStr", lastDatePlayerStrDefault);
+        // The stored value is kept, so launches within a day still measure from the last counted
+        // day.
+        PlayerPrefs.SetString("lastDatePlayerStr", lastDatePlayerLng.ToString());
         DateTime datePlayerLastPlay = DateTime.FromBinary(lastDatePlayerLng);
 
         TimeSpan activeTime = lastDate.Subtract(datePlayerLastPlay);
