@@ -81,6 +81,9 @@ public class RestTests : IDisposable
 		Assert.Equal(true, flag.Result);
 
 		Assert.Equal(new[] { "GET /json?x=1&name=a%20b&n=2.5  ", "POST /text t1 k=v%26w", "POST /bool t1 {\"raw\":1}" }, received);
+
+		// A reply that is not a boolean falls back to its text.
+		Assert.Equal("h\u00e9llo", Await(h => rest.Execute(Rest.HttpMethod.GET, address + "text", (Dictionary<string, object>)null, null, h, Rest.ResponseType.Boolean)).Value.Result);
 	}
 
 	[Fact]

@@ -186,9 +186,9 @@ namespace Assets.REST {
 			} else {
 				string response = Util.DecodeResponseToString(request.bytes);
 				if (responseType == ResponseType.Boolean) {
-					// bool.Parse throws unless the text is "true" or "false" (case-insensitive,
-					// surrounding whitespace allowed).
-					data = bool.Parse(response);
+					// Text other than "true" or "false" (case-insensitive, surrounding whitespace
+					// allowed) leaves data null, so the fallbacks below apply.
+					data = bool.TryParse(response, out bool result) ? (object)result : null;
 				} else {
 					data = response;
 				}
