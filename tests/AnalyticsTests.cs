@@ -43,7 +43,7 @@ public class AnalyticsTests
 		Assert.Contains("design game:spins:meanNumberSpinsInRun 1", GA.Events);
 		Assert.Contains("design game:spins:maxSpinsPoints " + spinPoints, GA.Events);
 		Assert.Contains("design game:powerUps:takenOnRun 1", GA.Events);
-		Assert.Contains("design game:powerUps:lostRate " + (1f / created).ToString(System.Globalization.CultureInfo.InvariantCulture), GA.Events);
+		Assert.Contains("design game:powerUps:lostRate " + ((created - 1) * 1f / created).ToString(System.Globalization.CultureInfo.InvariantCulture), GA.Events);
 		Assert.Contains("design game:meanPointsScored:ByLv1 " + points, GA.Events);
 		Assert.Equal(2, MissionManager.Instance.Level);
 		Assert.Contains("design game:missions:levelUpToLv2 1", GA.Events);

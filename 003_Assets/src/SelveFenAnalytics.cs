@@ -98,13 +98,13 @@ public class SelveFenAnalytics : MonoBehaviour {
         float maxSpinPointsForAllRuns = PlayerPrefs.GetFloat (_maxSpinPointsPrefsKeys, 0);
         // Spins per run, e.g. 12 spins over 4 runs gives 3; the next event is points per spin.
         NewGAEvent ("game:spins:meanNumberSpinsInRun", cumulativeNumberSpins / totalPlayedRuns);
-        NewGAEvent ("game:spins:meanSpinsPoints", cumulativeSpinPoints / cumulativeNumberSpins);
+        NewGAEvent ("game:spins:meanSpinsPoints", cumulativeSpinPoints / Mathf.Max (cumulativeNumberSpins, 1));
         NewGAEvent ("game:spins:maxSpinsPoints", maxSpinPointsForAllRuns);
         
         // Multiplying by 1f makes this a float division; with plain ints 5 / 2 would give 2
         // instead of 2.5.
         NewGAEvent ("game:powerUps:takenOnRun", totalPowerUpsCollected * 1f / totalPlayedRuns);
-        NewGAEvent ("game:powerUps:lostRate", totalPowerUpsCollected * 1f / totalPowerUpsCreated);
+        NewGAEvent ("game:powerUps:lostRate", (totalPowerUpsCreated - totalPowerUpsCollected) * 1f / Mathf.Max (totalPowerUpsCreated, 1));
         
         NewGAEvent ("game:meanDistanceTravelled", meanDistanceInAllRuns);
         NewGAEvent ("game:maxDistanceTravelled", maxDistancePlayed);
