@@ -108,7 +108,7 @@ namespace Assets.Leaderboards.UI
             float tx = BoundingBox.x * a1 + BoundingBox.y * a3;
 
             // translate(y)
-            float ty = BoundingBox.y + a4 + BoundingBox.x * a2;
+            float ty = BoundingBox.y * a4 + BoundingBox.x * a2;
 
             // calculate the cramer matrix
             a1 = a4 * inv;
