@@ -46,7 +46,7 @@ namespace Assets.Scripts.GUI
             // The spinner width grows with the aspect ratio. For example, a 100 px texture on a
             // 16:9 screen gives 100 × 1.78 × 0.3, which is about 53 px.
             var width = loadingTexture.width * pR * 0.3f;
-            var height = width * (loadingTexture.width*1f/loadingTexture.height); 
+            var height = width * (loadingTexture.height*1f/loadingTexture.width); 
 
             var loadingRect = new Rect((pW-width)/2, (pH-height)/2, width, height);
 
