@@ -80,6 +80,7 @@ public class LoadingScreenManager : MonoBehaviour {
             var accumulatedFunnyPhraseTime = 0f;
             var funnyPhraseStartIndex = UnityEngine.Random.Range(0, funnyPhrases.Length);
             var sceneCount = 0;
+            var lastSceneLoadTime = Time.time;
 
             // The scenes load additively, one at a time, in array order. Each one finishes before
             // the next starts.
@@ -87,9 +88,8 @@ public class LoadingScreenManager : MonoBehaviour {
                 if(sceneCount == 0) {
                     funnyPhraseLabel.text = funnyPhrases[funnyPhraseStartIndex];
                 } else {
-                    // The phrase changes only between scene loads, so the Time.deltaTime added
-                    // here reflects frame time, not real waiting time. Phrases loop back to the
-                    // start of the array.
+                    // The phrase changes only between scene loads; the time the last load took
+                    // is added here. Phrases loop back to the start of the array.
                     if(accumulatedFunnyPhraseTime > delayToNextFunnyPhrase) {
                         accumulatedFunnyPhraseTime = 0;
                         funnyPhraseStartIndex++;
@@ -98,10 +98,11 @@ public class LoadingScreenManager : MonoBehaviour {
                         }
                         funnyPhraseLabel.text = funnyPhrases[funnyPhraseStartIndex];
                     } else {
-                        accumulatedFunnyPhraseTime += Time.deltaTime;
+                        accumulatedFunnyPhraseTime += Time.time - lastSceneLoadTime;
                     }
                 }
 
+                lastSceneLoadTime = Time.time;
                 var async = Application.LoadLevelAdditiveAsync(scenesToLoad[sceneCount]);
                 yield return async;
 
