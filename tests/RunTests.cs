@@ -488,6 +488,41 @@ public class RunTests
 		return island;
 	}
 
+	// Starts a run on the open water, with a tracker of the events.
+	static Events PlayOnOpenWater()
+	{
+		Play();
+		LevelChunksManager.Instance.RemoveChunks();
+		Events events = new Events();
+		EventTracker.Instance.AddObserver(events);
+		return events;
+	}
+
+	[Fact]
+	public void AHighJumpOverARampIsNoRampJump()
+	{
+		Events events = PlayOnOpenWater();
+		Press(true);
+		OnWater("Obstacles/Ramps/Ramp_OnWater_Default", 2);
+		Run(0.6f);
+		Press(false);
+		WaitFor(() => Player.canJump, 2);
+		Run(0.5f);
+		Assert.DoesNotContain("JumpOverRamp", events);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void AJumpThatJustTouchesTheTreesSideHitsThem()
+	{
+		Events events = PlayOnOpenWater();
+		OnWater("Obstacles/Isles/Island_Tall_Default", 2.44f);
+		Press(true);
+		Press(false);
+		WaitFor(() => events.Contains("HitTree"), 1);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	[Fact]
 	public void StuntsOverIslandRampAndPlatformsFireTheirEventsInEachRun()
 	{

@@ -10,8 +10,8 @@ public class JumpOverRampTracker : ObjectTracker {
 	}
 
 	/// <summary>
-	/// Any frame where the ray under the player hits nothing, or something other than a new ramp,
-	/// ends the ramp pass.
+	/// Any frame where the ray under the player hits nothing, or something other than the ramp being
+	/// passed or a new ramp, ends the ramp pass.
 	/// </summary>
 	public override void HitPlayerDown (RaycastHit2D hit2D)
 	{
@@ -20,7 +20,7 @@ public class JumpOverRampTracker : ObjectTracker {
 			FinishOverRamp ();
 		} else {
 			// The ramp just passed can't start a second pass until a different ramp is hit.
-			if (hit2D.collider.gameObject.CompareTag (Tags.Obstacle_Ramp) && (hit2D.collider.gameObject != lastRamp)) {
+			if (hit2D.collider.gameObject.CompareTag (Tags.Obstacle_Ramp) && (isOverRamp || hit2D.collider.gameObject != lastRamp)) {
 				StartOverRamp (hit2D);
 			} else {
 				FinishOverRamp();

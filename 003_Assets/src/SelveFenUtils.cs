@@ -224,7 +224,7 @@ public class SelveFenUtils
 		}
 
 		/// <summary>
-		/// Same probe pattern and flag rules as the box version, with the radius in place of the
+		/// Same probe pattern and flag rules as the box version, with the diameter in place of the
 		/// size.
 		/// </summary>
 		public static CollisionDirection CheckCollisionDirectionWithCircle(int layerMask, bool drawDebugData, CircleCollider2D circleCollider, Transform anchor, bool useRotation = false)
@@ -232,9 +232,9 @@ public class SelveFenUtils
 				CollisionDirection colDir = CollisionDirection.None;
 				//Center and size and scaled with localScale
 				Vector2 center = new Vector2(circleCollider.center.x * Mathf.Abs(anchor.localScale.x), circleCollider.center.y * Mathf.Abs(anchor.localScale.y));
-				// Both components hold the scaled radius, so probe points lie half a radius from
-				// the center.
-				Vector2 size = new Vector2(circleCollider.radius * Mathf.Abs(anchor.localScale.x), circleCollider.radius * Mathf.Abs(anchor.localScale.y));
+				// Both components hold the scaled diameter, so probe points lie on the square around
+				// the circle.
+				Vector2 size = new Vector2(2 * circleCollider.radius * Mathf.Abs(anchor.localScale.x), 2 * circleCollider.radius * Mathf.Abs(anchor.localScale.y));
 
 				bool condition1 = false;
 				bool condition2 = false;
