@@ -74,6 +74,13 @@ namespace Host
 				g.AddComponent<BombController>();
 			});
 			Prefab(Elements + "Obstacles/Poles/WoodPole_OnWater", null, null, g => Art(g, 0.3f));
+			// A bird a chunk may lay as decoration; it flies off as the player nears.
+			Prefab(Elements + "Decorative/Birds_Default", null, null, g =>
+			{
+				Art(g, 0.5f);
+				g.AddComponent<Animator>();
+				g.AddComponent<BirdController>();
+			});
 			Prefab("Prefabs/GUI/MissionNotificationPopUp", Tags.GUI_Notification_PopUp, null, g =>
 			{
 				g.AddComponent<RectTransform>();

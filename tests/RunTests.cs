@@ -69,6 +69,26 @@ public class RunTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	[Fact]
+	public void BirdsAheadFlyOffAndTheSceneryKeepsItsSpacingAsItScrolls()
+	{
+		Play();
+		LevelChunksManager.Instance.RemoveChunks();
+		GameObject[] birds = new[] { 3f, 4, 5, 6 }.Select(dx => Place("Decorative/Birds_Default", dx, 1)).ToArray();
+		float y = birds[0].transform.position.y;
+		Run(3);
+		Assert.All(birds, bird => Assert.True(bird.transform.position.y > y + 5));
+
+		// A piece that leaves the view on the left comes back 2 to 7.5 right of the rightmost one, where that one is now.
+		Game.RemainingTime = 30;
+		Run(20);
+		float[] xs = Object.FindObjectOfType<BackgroundManager>().transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.EndsWith("_01"))
+			.Select(t => t.localPosition.x).OrderBy(x => x).ToArray();
+		Assert.Equal(10, xs.Length);
+		Assert.All(xs.Skip(1).Zip(xs, (right, left) => right - left), gap => Assert.InRange(gap, 2, 7.5f));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	const string Elements = "Prefabs/Gameplay/GameElements/";
 
 	// A chunk element placed at the player's position plus offset (as a chunk lays it from its pool).

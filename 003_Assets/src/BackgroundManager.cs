@@ -145,7 +145,7 @@ public class BackgroundManager : Singleton<BackgroundManager>
 				GameObject prefab = _spawnablePrefabs[UnityEngine.Random.Range(0, _spawnablePrefabs.Length)];
 				// The new object is placed after the last one spawned, so the row grows to the
 				// right without gaps.
-				Vector3 lastPosition = (_lastPosition + Vector3.right * UnityEngine.Random.Range(_distanceMin, _distanceMax));
+				Vector3 lastPosition = (_lastObjectQueued.transform.localPosition + Vector3.right * UnityEngine.Random.Range(_distanceMin, _distanceMax));
 
 				lastPosition.y = 0;
 				lastPosition.z = 0;
@@ -153,6 +153,7 @@ public class BackgroundManager : Singleton<BackgroundManager>
 					GameElementsPoolManager.Instance.GetObjectOfPrefabType(prefab, this.transform, lastPosition);
 
 				_lastPosition = lastPosition;
+				_lastObjectQueued = queue[currentIndex];
 				// Example: with length 10, index 9 wraps to 0.
 				currentIndex = (currentIndex + 1) % _spawnableQueueDesiredLength;
 			}

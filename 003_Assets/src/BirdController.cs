@@ -30,7 +30,7 @@ public class BirdController : MonoBehaviour {
     	}
     	if(this._adjustScale)
     	{
-    		int scale = UnityEngine.Random.Range(-1,1);
+    		int scale = UnityEngine.Random.Range(0,2) * 2 - 1;
     		Vector3 localScale = this.transform.localScale;
             localScale.x = scale;
             this.transform.localScale = localScale;
