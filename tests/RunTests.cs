@@ -293,6 +293,12 @@ public class RunTests
 		// An island in the path tumbles the player; on the water it recovers.
 		Tumble();
 		WaitFor(() => !Player.isRecovering && !Player.isTumbling, 3);
+
+		// A dive that ends while its particles still fade in leaves them off.
+		TestGame.Send(Tags.Player, "OnPlayerDiveStart");
+		TestGame.Send(Tags.Player, "OnPlayerDiveEnd");
+		Run(1.5f);
+		Assert.Equal(0, Object.FindObjectOfType<WoodyOnDiveTrailController>().particleSystem.emissionRate);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 

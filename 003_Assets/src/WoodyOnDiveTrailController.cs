@@ -74,6 +74,7 @@ public class WoodyOnDiveTrailController : MonoBehaviour
 		LeanTween.value(gameObject, AnimateParticlesEmissionRate, 0f, _particlesEmissionRate, 0.25f);
 
 		// The particles stop by themselves one second after a dive start.
+		CancelInvoke("OnPlayerDiveEnd");
 		Invoke("OnPlayerDiveEnd", 1f);
 	}
 
@@ -133,7 +134,7 @@ public class WoodyOnDiveTrailController : MonoBehaviour
 
 	void AnimateParticlesEmissionRate(float value)
 	{
-		if(_blockParticles)
+		if(_blockParticles || !_particlesOn)
 		{
 			return;
 		}
