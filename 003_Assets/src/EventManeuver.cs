@@ -32,8 +32,8 @@ public class EventManeuver : ScoringManeuver {
 	protected override bool IdentifyManeuverFinish() {
 		bool hasExceededMaxTime = (Time.time - maneuverStartTime) > MaxTime;
 		bool hasExceededMaxManeuverTime = (Time.time - maneuverStartTime) > MaxManeuverTime;
-		// Never set to true, so the maneuver finishes once MaxTime passes, whatever events arrive.
-		bool hasReceivedNewEvents = false;
+		// Once the event repeats, the maneuver runs on to MaxManeuverTime.
+		bool hasReceivedNewEvents = currentPointsMultipler > PointsMultiplierByEvent;
 		if (EventTracker.Instance.IsEventActivated(_eventName, 0)) {
 			OnNewEvent();
 		}

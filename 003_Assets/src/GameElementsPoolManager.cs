@@ -144,7 +144,7 @@ public class GameElementsPoolManager : MonoBehaviour {
         for (int i = 0; i < pool.objectArray.Count; i++)
         {
             GameObject go = pool.objectArray[i] as GameObject;
-            if (go != null && !go.activeInHierarchy)
+            if (go != null && !go.activeSelf)
             {
                 UnpoolObject(pool.objectArray, go, parent, localPosition);
                 return go;
