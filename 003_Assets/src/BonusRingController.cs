@@ -26,6 +26,7 @@ public class BonusRingController : MonoBehaviour {
 		{
 			return;
 		}
+		_isMoving = true;
 		// Restores the alpha that was zeroed during ExplodeShine, so a reused ring shows again.
 		if(bgSprite.color.a == 0)
 		{

@@ -29,9 +29,9 @@ public class CollectibleBaseController : SpriteAnimator
 				
 			// Squared values avoid a square root; for radii 0.5 and 0.3, hit when squared distance
 			// is at most 0.64.
-			if (distant.sqrMagnitude <= squareRadiusSum)
+			if (!collected && distant.sqrMagnitude <= squareRadiusSum)
 			{
-				// Later targets are still checked in the same loop even after one collects.
+				// Once one target collects, later targets in the same loop are skipped.
 				OnCollected(targets[i]);
 			}
 		}

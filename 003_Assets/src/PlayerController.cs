@@ -596,6 +596,7 @@ public class PlayerController : MonoBehaviour {
     if (collision.collider.CompareTag (Tags.Water)) {
       if(isTumbling) {
         isRecovering = true;
+        _recoveryTimeControl = 0f;
         isTumbling = false;
         _triggerLand = true;
       }

@@ -24,11 +24,12 @@ public class PlayerFXController : MonoBehaviour
 	void OnEnable()
 	{
 		// Stopped on enable so a pooled or re-enabled player never shows leftover smoke; the timer
-		// is zeroed so no old window carries over.
+		// and the window are zeroed so no old window carries over.
 		_boxSmokeParticleSystem.Stop();
 		_boxSmokeParticleSystem.renderer.sortingLayerName = "FX_particles";
 
 		_boxSmokeFXTimeControl = 0;
+		_boxSmokeFXPlayTime = 0;
 	}
 
 	void ManageBoxSmokeFX()

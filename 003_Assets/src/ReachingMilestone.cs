@@ -13,6 +13,7 @@ public class ReachingMilestone : ScoringManeuver {
 		base.SetupManeuver();
 		
 		lastXPos = playerController.gameObject.transform.position.x;
+		nextMilestone = 100f;
 		
 		// Clears isShowingText so this maneuver shows no trick text.
 		isShowingText = false;
@@ -33,7 +34,7 @@ public class ReachingMilestone : ScoringManeuver {
 			ScoreManager.Instance.totalScore += accDistance;
 		}
 		
-		// nextMilestone is never raised, so every frame past 100 counts as reached.
+		// Each milestone is reached once; finishing raises nextMilestone by 100.
 		_isStarted = playerController.gameObject.transform.position.x > nextMilestone;
 		return _isStarted;
 	}
@@ -52,5 +53,6 @@ public class ReachingMilestone : ScoringManeuver {
 	
 	protected override void OnManeuverFinish () {
 		_isStarted = false;
+		nextMilestone += 100f;
 	}
 }

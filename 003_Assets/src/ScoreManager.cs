@@ -163,6 +163,7 @@ public class ScoreManager : MonoBehaviour, IEventObserver {
 			_doubleCoinActive = false;
 		} else if (eventName == Constants.Events.StumblingMovement) {
 			totalCoinsWithoutStumbling = 0;
+			eventsToBeSynced.Remove("CoinsCollectedWithoutStumbling");
 			// Sent immediately instead of batched so a pending streak cannot outlive the stumble.
 			EventTracker.Instance.SetEvent("CoinsCollectedWithoutStumbling", totalCoinsWithoutStumbling);
 		} else if (eventName == "MagnetActive") {

@@ -27,7 +27,7 @@ public class WaterSprayController : MonoBehaviour
 
 	void Update()
 	{
-		// Out of the water the spray stays where the jump started instead of following the player.
+		// Out of the water the spray stays where the player left it instead of following the player.
 		if(!_isOnWater)
 		{
 			transform.position = _lastPosition;
@@ -86,6 +86,7 @@ public class WaterSprayController : MonoBehaviour
 	{
 		if(_isOnWater)
 		{
+			_lastPosition = transform.position;
 			_isOnWater = false;
 			_animator.SetBool("IsOnWater", _isOnWater);
 		}
