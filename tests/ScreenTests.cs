@@ -51,6 +51,12 @@ public class ScreenTests
 		Assert.True(Screen<SettingsCanvasController>().IsVisible && !Screen<CreditsCanvasController>().IsVisible);
 		Do("key Escape", "event MainCamera CameraUpAnimationEnded", "wait 0.5");
 		Assert.Equal("Home", TestGame.CurrentScreen());
+
+		// Credits and back at once: Credits fades out again and takes no touches.
+		Do("send GUIManager OnSettingsButtonClicked", "event MainCamera CameraDownAnimationEnded", "send GUIManager OnSettingsScreenCreditsClicked", "key Escape", "wait 1");
+		CanvasGroup credits = Screen<CreditsCanvasController>().GetComponent<CanvasGroup>();
+		Assert.True(credits.alpha == 0 && !credits.interactable);
+		Do("key Escape", "event MainCamera CameraUpAnimationEnded", "wait 0.5");
 		Assert.Empty(EngineHost.AndroidCalls);
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}

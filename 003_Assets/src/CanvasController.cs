@@ -21,6 +21,8 @@ public class CanvasController : TimeScaleIndependentUpdate
 
 	protected Animator[] childAnimators;
 
+	private IEnumerator fade;
+
 	protected virtual void Awake()
 	{
 		// Getting the gui gameobject
@@ -68,8 +70,9 @@ public class CanvasController : TimeScaleIndependentUpdate
 			
 			// Stops a fade still running in the other direction so that two fades do not fight
 			// over the alpha.
-			StopCoroutine("UpdateCanvasGroupAlpha");
-			StartCoroutine( UpdateCanvasGroupAlpha( canvasGroup.alpha, 1.0f, 0.25f ) );
+			if( fade != null ) StopCoroutine( fade );
+			fade = UpdateCanvasGroupAlpha( canvasGroup.alpha, 1.0f, 0.25f );
+			StartCoroutine( fade );
 		}
 	}
 
@@ -128,8 +131,9 @@ public class CanvasController : TimeScaleIndependentUpdate
 			// zero.
 			IsVisible = false;
 				
-			StopCoroutine("UpdateCanvasGroupAlpha");
-			StartCoroutine( UpdateCanvasGroupAlpha( canvasGroup.alpha, 0.0f, 0.25f ) );
+			if( fade != null ) StopCoroutine( fade );
+			fade = UpdateCanvasGroupAlpha( canvasGroup.alpha, 0.0f, 0.25f );
+			StartCoroutine( fade );
 		}
 	}
 }
