@@ -59,6 +59,13 @@ public class ScreenTests
 		Do("key Escape", "event MainCamera CameraUpAnimationEnded", "wait 0.5");
 		Assert.Empty(EngineHost.AndroidCalls);
 		Assert.Equal(0, EngineHost.ErrorCount);
+
+		// A camera movement started by the callback of the last one runs its own callback when it ends.
+		GameObject camera = GUIManager.Instance.gameplayCamera;
+		int moved = 0;
+		camera.SendMessage("OnGamePlayCameraDown", (System.Action)(() => camera.SendMessage("OnGamePlayCameraUp", (System.Action)(() => camera.SendMessage("OnGamePlayCameraDown", (System.Action)(() => moved++))))));
+		Do("event MainCamera CameraDownAnimationEnded", "event MainCamera CameraUpAnimationEnded", "event MainCamera CameraDownAnimationEnded");
+		Assert.Equal(1, moved);
 	}
 
 	[Fact]

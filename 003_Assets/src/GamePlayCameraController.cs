@@ -56,11 +56,12 @@ public class GamePlayCameraController : MonoBehaviour {
 	/// Cameras the up animation ended.
 	/// </summary>
 	public void CameraUpAnimationEnded() {
-		// Cleared after running so a repeated animation event does not fire the same callback
-		// twice.
+		// Cleared before running so a repeated animation event does not fire the same callback
+		// twice, and a movement the callback starts keeps its own callback.
 		if(this.callback != null) {
-			this.callback();
+			System.Action callbackAfterMovement = this.callback;
 			this.callback = null;
+			callbackAfterMovement();
 		}
 	}
 	
@@ -69,8 +70,9 @@ public class GamePlayCameraController : MonoBehaviour {
 	/// </summary>
 	public void CameraDownAnimationEnded() {
 		if(this.callback != null) {
-			this.callback();
+			System.Action callbackAfterMovement = this.callback;
 			this.callback = null;
+			callbackAfterMovement();
 		}
 	}
 }
