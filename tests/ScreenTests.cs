@@ -153,5 +153,15 @@ public class ScreenTests
 		Assert.True(Screen<HomeCanvasController>().googleSignOutButton.activeSelf);
 		Assert.Equal("Leaderboard", PlayGamesPlatform.ShownUIs.Last());
 		Assert.Equal(3, PlayGamesPlatform.ShownUIs.Count);
+
+		// Start-up sign-in refused: "Try again" signs in, and only then runs the callback.
+		int signedIn = 0;
+		SocialManager.Authenticated = false;
+		PlayGamesPlatform.RefuseSignIn = true;
+		SocialManager.Initialize(GUIManager.Instance, () => signedIn++);
+		PlayGamesPlatform.RefuseSignIn = false;
+		Do("wait 0.5", "click Button1");
+		Assert.True(SocialManager.Authenticated);
+		Assert.Equal(1, signedIn);
 	}
 }

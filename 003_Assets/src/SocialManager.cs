@@ -34,10 +34,14 @@ public class SocialManager {
 			PlayGamesPlatform.Activate();
 		}
 		 
-		// Runs after every automatic sign-in attempt and shows the retry prompt only on failure;
-		// "No, Thanks" turns automatic sign-in off.
-		Action noAuthentication = () => {
+		// Runs after every automatic sign-in attempt: runs the callback once signed in, else shows
+		// the retry prompt, whose "Try again" signs in again; "No, Thanks" turns automatic sign-in off.
+		Action noAuthentication = null;
+		noAuthentication = () => {
 			if (Authenticated) {
+				if (onSignIn != null) {
+					onSignIn();
+				}
 				return;
 			}
 			mb.BroadcastMessage("OnRequiredMessageBox", new MessageBoxData() {
@@ -46,9 +50,7 @@ public class SocialManager {
 	            button1Name = "Try again",
 	            button2Name = "No, Thanks",
 	            callbackButton1 = () => {
-					if (onSignIn != null) {
-						onSignIn();
-					}
+					SignIn(noAuthentication);
 	            },
 	            callbackButton2 = () => {
 	                PlayerPrefs.SetInt(AutomaticSignInKey, 0);
