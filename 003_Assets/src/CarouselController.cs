@@ -42,10 +42,10 @@ public class CarouselController : MonoBehaviour
 		// until the last one, which is faded separately.
 		LinkedListNode<StoreCarouselItemInfo> center = _itemList.First;
 		LinkedListNode<StoreCarouselItemInfo> last = center.List.Last;
-		LinkedListNode<StoreCarouselItemInfo> current = center.Next;
+		LinkedListNode<StoreCarouselItemInfo> current = center.Next ?? center.List.First;
 
-		center.Value.FadeIn(alphaAnimationTime);
 		last.Value.FadeOut(alphaAnimationTime);
+		center.Value.FadeIn(alphaAnimationTime);
 
 		while (current != last) {
 			current.Value.FadeOut(alphaAnimationTime);
