@@ -133,6 +133,13 @@ public class ScreenTests
 		Assert.Equal(new[] { "First", "Second" }, clicked);
 		Assert.False(NotificationsManager.IsShown);
 		Assert.Equal(1f, Time.timeScale);
+
+		// The back key twice while a box scales out: its callback runs once and the next queued box shows.
+		notifications.MessageBox("Third", () => clicked.Add("Third"));
+		notifications.MessageBox("Fourth", () => clicked.Add("Fourth"));
+		Do("key Escape", "key Escape", "wait 1");
+		Assert.Equal(new[] { "First", "Second", "Third" }, clicked);
+		Assert.Equal("Fourth", notifications.GetComponentInChildren<TextMesh>().text);
 	}
 
 	[Fact]

@@ -258,6 +258,8 @@ public class NotificationsManager : MonoBehaviour
 		// The click is routed through InputManager instead of closing the box directly.
 		_messageBox.GetComponentInChildren<RoundTweenButton>().onClickedHandler = delegate
 		{
+			if (!goingToCloseMessageBox) return;
+			goingToCloseMessageBox = false;
 			InputManager.Instance.AddInputAction(() => onClicked(_messageBox));
 		};
 		
@@ -346,7 +348,7 @@ public class NotificationsManager : MonoBehaviour
         // Escape closes the box the same way the OK button does.
         if (_messageBox != null && goingToCloseMessageBox && Input.GetKeyDown(KeyCode.Escape))
         {
-            goingToCloseMessageBox = true;
+            goingToCloseMessageBox = false;
 			InputManager.Instance.AddInputAction(() => onClicked(_messageBox));
         }
 	}
