@@ -90,6 +90,15 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void HomeFromTheTutorialRunKeepsOneTutorialManager()
+	{
+		TestGame.Boot();
+		Do("send GUIManager OnPlayButtonClicked", "wait 1", "send GUIManager OnPauseClicked", "send GUIManager OnPauseScreenHomeButtonClicked", "wait 1");
+		Assert.Equal("Home", TestGame.CurrentScreen());
+		Assert.Single(GameManager.Instance.GetComponents<TutorialManager>());
+	}
+
+	[Fact]
 	public void MessageBoxButtonsRunTheirCallbacksAndHoldTheBackKey()
 	{
 		// Refused at start-up: the retry box; while it shows, the back key does not leave Home.

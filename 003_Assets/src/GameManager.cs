@@ -204,7 +204,7 @@ public class GameManager : MonoBehaviour {
         {
             LevelEditorGlobals.FreezeTime = false;
         }
-        if (IsOnTutorial)
+        if (IsOnTutorial && GetComponent<TutorialManager>() == null)
         {
             gameObject.AddComponent<TutorialManager>();
         }
