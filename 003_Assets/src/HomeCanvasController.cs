@@ -144,7 +144,7 @@ public class HomeCanvasController : CanvasController
 
     public void GoogleGamesSignOut()
     {
-        _gSignInButtonComponent.interactable = true;
+        _gSignOutButtonComponent.interactable = false;
 
         SocialManager.SignOut(this.UpdateGoogleSignInButtonVisibility);
     }

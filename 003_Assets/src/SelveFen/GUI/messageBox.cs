@@ -47,9 +47,9 @@ namespace SelveFen.GUI {
             TextMesh textMessage = messageBox.GetComponentInChildren<TextMesh>();
             textMessage.text = message;
             LeanTween.scale(messageBox, Vector3.one, 0.6f).setEase(LeanTweenType.easeOutBounce).setUseEstimatedTime(true);
-            // The handler is added on every Show call. The prefab is new after each close, so each
-            // instance gets it once, but repeated Show calls before closing add it more than once.
-            messageBox.GetComponentInChildren<RoundTweenButton>().onClickedHandler += onClicked;
+            // The handler is set on every Show call, so repeated Show calls before closing still
+            // leave it once.
+            messageBox.GetComponentInChildren<RoundTweenButton>().onClickedHandler = onClicked;
             isShown = true;
             goingToCloseMessageBox = false;
 
