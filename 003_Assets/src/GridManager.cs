@@ -20,12 +20,7 @@ public class GridManager : MonoBehaviour
 
 		// GL draws with the material pass set last, so the grid sets its own blended vertex-colour pass.
 		if (!lineMaterial)
-			lineMaterial = new Material("Shader \"Lines/Colored Blended\" {SubShader { Pass { " +
-				"   Blend SrcAlpha OneMinusSrcAlpha " +
-				"   ZWrite Off Cull Off Fog { Mode Off } " +
-				"   BindChannels {" +
-				"      Bind \"vertex\", vertex Bind \"color\", color }" +
-				"} } }");
+			lineMaterial = new Material(RectangleSelection.LineShader);
 		lineMaterial.SetPass(0);
 
 		GL.Begin(GL.LINES);

@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 public class RectangleSelection : MonoBehaviour
 {
+    // The vertex-colour shader that the editor camera's GL lines are drawn with.
+    internal const string LineShader = "Shader \"Lines/Colored Blended\" {SubShader { Pass { " +
+                "   Blend SrcAlpha OneMinusSrcAlpha " +
+                "   ZWrite Off Cull Off Fog { Mode Off } " +
+                "   BindChannels {" +
+                "      Bind \"vertex\", vertex Bind \"color\", color }" +
+                "} } }";
     private Material lineMaterial;
     private Color mainColor = new Color(0.3f, 0.3f, 1.0f, 0.3f);
 
@@ -30,12 +37,7 @@ public class RectangleSelection : MonoBehaviour
     {
         if (!lineMaterial)
         {
-            lineMaterial = new Material("Shader \"Lines/Colored Blended\" {SubShader { Pass { " +
-                "   Blend SrcAlpha OneMinusSrcAlpha " +
-                "   ZWrite Off Cull Off Fog { Mode Off } " +
-                "   BindChannels {" +
-                "      Bind \"vertex\", vertex Bind \"color\", color }" +
-                "} } }");
+            lineMaterial = new Material(LineShader);
 
             // HideAndDontSave keeps the runtime-made material and shader out of the scene and out
             // of unloads, so the material is built only once.
